@@ -1,0 +1,7 @@
+namespace Mapy
+{
+    /// <summary>
+    /// Carries a single text message to its handler.
+    /// </summary>
+    public delegate void NewMessageDelegate(string NewMessage);
+}

@@ -1,0 +1,9 @@
+using System.Web;
+using SanDoCarWebInterface.View;
+
+namespace SanDoCarWebInterface
+{
+    public class About
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Web;
+using System.Web.UI;
+
+namespace SanDoCarWebInterface.Account
+{
+    public partial class ChangePasswordSuccess : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Data.SqlClient;
+
+namespace SanDoCarWebInterface.Controller
+{
+    public class DBConnection//třída pro práci s databázi
+    { // Singleton
+        private static DBConnection instance;
+        private SqlConnection sqlConnection;
+  
+        private DBConnection() //privátní konstruktor nastaví připojení k databázi
+        {
+            sqlConnection = new SqlConnection(@"Data Source=.\SQLEXPRESS;AttachDbFilename=E:\Dropbox\UPCE\Diplomka\verze1\SanDoCar\KnihaJizd\SandocarDB.mdf;Integrated Security=True;User Instance=True");
+        }
+
+        public static DBConnection Instance
+        {//vráti existující instanci
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new DBConnection();
+                }
+                return instance;
+            }
+        }
+
+        public void Connect()
+        {
+            if (instance != null)
+                sqlConnection.Open();
+        }
+
+        public void Disconnect()
+        {
+            if (instance != null)
+                sqlConnection.Close();
+        }
+
+        public SqlConnection GetConnection()
+        {
+            return sqlConnection;
+        }
+    }
+}
