@@ -125,9 +125,9 @@ namespace KnihaJizd.Controller
             // Built-in Times with code page 1250 so Czech letters render. The font is not
             // embedded.
             BaseFont cz_roman = BaseFont.CreateFont(BaseFont.TIMES_ROMAN, BaseFont.CP1250, false);
-            Font cz_roman_10 = new Font(cz_roman, 10, Font.NORMAL, BaseColor.BLACK);
-            Font cz_roman_12_blue = new Font(cz_roman, 12, Font.NORMAL, BaseColor.BLUE);
-            Font cz_roman_8 = new Font(cz_roman, 8, Font.NORMAL, BaseColor.BLACK);
+            Font cz_roman_10 = new Font(cz_roman, 10, Font.NORMAL, BaseColor.Black);
+            Font cz_roman_12_blue = new Font(cz_roman, 12, Font.NORMAL, BaseColor.Blue);
+            Font cz_roman_8 = new Font(cz_roman, 8, Font.NORMAL, BaseColor.Black);
 
 
             Paragraph p1 = new Paragraph(String.Format("Výpis jízd pro vozidlo č. {0} \n ", CreateDialog.Car_id), cz_roman_12_blue);

@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using KnihaJizd.Model;
 using KnihaJizd.Controller;
+using SanDoCarWebInterface.Controller;
 using System.Data.SqlClient;
 
 namespace KnihaJizd.View

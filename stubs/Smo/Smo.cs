@@ -1,0 +1,112 @@
+// Náhrada SMO (Microsoft.SqlServer.Management.Smo), protože skutečné SMO potřebuje Windows a skutečný SQL Server.
+// Obsahuje jen členy, které volá KnihaJizd/Controller/BackupDatabase.cs; zálohu a obnovu posílá serveru
+// jako příkazy BACKUP DATABASE / RESTORE DATABASE.
+using System;
+using System.Collections.Generic;
+using Microsoft.SqlServer.Management.Common;
+
+namespace Microsoft.SqlServer.Management.Smo
+{
+    public enum DeviceType { LogicalDevice, Tape, File, Pipe, VirtualDevice, Url }
+    public enum BackupActionType { Database, Files, Log }
+    public enum RestoreActionType { Database, Files, OnlinePage, OnlineFiles, Log }
+    public enum BackupTruncateLogType { TruncateOnly, NoTruncate, Truncate }
+
+    public class Server
+    {
+        public ServerConnection ConnectionContext { get; private set; }
+        public DatabaseCollection Databases { get; private set; }
+
+        public Server(ServerConnection serverConnection)
+        {
+            ConnectionContext = serverConnection;
+            Databases = new DatabaseCollection(this);
+        }
+    }
+
+    public class DatabaseCollection
+    {
+        private readonly Server server;
+
+        internal DatabaseCollection(Server server)
+        {
+            this.server = server;
+        }
+
+        public Database this[string name]
+        {
+            get { return new Database(server, name); }
+        }
+    }
+
+    public class Database
+    {
+        public string Name { get; set; }
+        public Server Parent { get; set; }
+
+        public Database() { }
+
+        public Database(Server server, string name)
+        {
+            Parent = server;
+            Name = name;
+        }
+    }
+
+    public class BackupDeviceItem
+    {
+        public string Name { get; set; }
+        public DeviceType DeviceType { get; set; }
+
+        public BackupDeviceItem(string name, DeviceType deviceType)
+        {
+            Name = name;
+            DeviceType = deviceType;
+        }
+    }
+
+    public abstract class BackupRestoreBase
+    {
+        public string Database { get; set; }
+        public List<BackupDeviceItem> Devices { get; private set; }
+
+        protected BackupRestoreBase()
+        {
+            Devices = new List<BackupDeviceItem>();
+        }
+
+        protected string Disks()
+        {
+            List<string> disks = new List<string>();
+            foreach (BackupDeviceItem device in Devices)
+                disks.Add("DISK = N'" + device.Name.Replace("'", "''") + "'");
+            return string.Join(", ", disks);
+        }
+    }
+
+    public class Backup : BackupRestoreBase
+    {
+        public BackupActionType Action { get; set; }
+        public string BackupSetDescription { get; set; }
+        public string BackupSetName { get; set; }
+        public bool Incremental { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public BackupTruncateLogType LogTruncation { get; set; }
+
+        public void SqlBackup(Server server)
+        {
+            server.ConnectionContext.ExecuteNonQuery("BACKUP DATABASE [" + Database + "] TO " + Disks() + " WITH INIT");
+        }
+    }
+
+    public class Restore : BackupRestoreBase
+    {
+        public RestoreActionType Action { get; set; }
+        public bool ReplaceDatabase { get; set; }
+
+        public void SqlRestore(Server server)
+        {
+            server.ConnectionContext.ExecuteNonQuery("RESTORE DATABASE [" + Database + "] FROM " + Disks() + (ReplaceDatabase ? " WITH REPLACE" : ""));
+        }
+    }
+}

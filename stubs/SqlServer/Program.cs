@@ -1,0 +1,257 @@
+// Stand-in for SQL Server Express (instance SQLEXPRESS), used because no SQL Server can be had here: start-up, SQL Server Browser, database files, BACKUP/RESTORE.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Mono.Data.Sqlite;
+
+namespace SqlServerStandIn;
+
+static class Program
+{
+    public static int Port = 14330;
+    public static string DataDir = "data";
+    static string schemaFile;
+    static readonly object fileLock = new object();
+
+    static int Main(string[] args)
+    {
+        for (int i = 0; i < args.Length; i += 2)
+            switch (i + 1 < args.Length ? args[i] : "")
+            {
+                case "--port": Port = int.Parse(args[i + 1]); break;
+                case "--data": DataDir = args[i + 1]; break;
+                case "--schema": schemaFile = Path.GetFullPath(args[i + 1]); break;
+                default: Console.Error.WriteLine("usage: SqlServer.exe [--port 14330] [--data DIR] [--schema FILE]"); return 2;
+            }
+        DataDir = Path.GetFullPath(DataDir);
+        Directory.CreateDirectory(DataDir);
+        var where = new List<string>();
+        foreach (var ip in new[] { IPAddress.Loopback, IPAddress.IPv6Loopback })
+        {
+            try
+            {
+                var l = new TcpListener(ip, Port);
+                l.Start();
+                new Thread(() => Accept(l)) { IsBackground = true }.Start();
+                where.Add(ip + ":" + Port + "/tcp");
+            }
+            catch (Exception e) when (!Equals(ip, IPAddress.Loopback)) { Console.Error.WriteLine("no " + ip + ": " + e.Message); }
+            try
+            {
+                var u = new UdpClient(ip.AddressFamily); // Mono's UdpClient(endpoint) would share the port with other processes
+                u.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+                u.Client.Bind(new IPEndPoint(ip, 1434));
+                new Thread(() => Browser(u)) { IsBackground = true }.Start();
+                where.Add(ip + ":1434/udp");
+            }
+            catch (Exception e) { Console.Error.WriteLine("browser not on " + ip + ":1434/udp: " + e.Message); }
+        }
+        Console.WriteLine("SQL Server stand-in (SQLEXPRESS) listening on " + string.Join(", ", where) + "; data " + DataDir);
+        Thread.Sleep(Timeout.Infinite);
+        return 0;
+    }
+
+    static void Accept(TcpListener l)
+    {
+        while (true)
+            try
+            {
+                var c = l.AcceptTcpClient();
+                c.NoDelay = true;
+                new Thread(() => { try { new Session(c).Run(); } catch (Exception e) { Console.Error.WriteLine(e.Message); } }) { IsBackground = true }.Start();
+            }
+            catch (Exception e) { Console.Error.WriteLine("accept: " + e.Message); Thread.Sleep(100); }
+    }
+
+    // SQL Server Resolution Protocol: CLNT_UCAST_INST (4) for our instance, or the all-instances requests (2, 3).
+    static void Browser(UdpClient u)
+    {
+        while (true)
+        {
+            try
+            {
+                IPEndPoint from = null;
+                byte[] req = u.Receive(ref from);
+                if (req.Length == 0) continue;
+                string inst = Encoding.ASCII.GetString(req, 1, req.Length - 1).TrimEnd('\0');
+                if (req[0] == 4 ? !inst.Equals("SQLEXPRESS", StringComparison.OrdinalIgnoreCase) : req[0] != 2 && req[0] != 3) continue;
+                byte[] text = Encoding.ASCII.GetBytes("ServerName;" + Environment.MachineName + ";InstanceName;SQLEXPRESS;IsClustered;No;Version;10.0.1600.22;tcp;" + Port + ";;");
+                var resp = new byte[3 + text.Length];
+                resp[0] = 5; resp[1] = (byte)text.Length; resp[2] = (byte)(text.Length >> 8);
+                text.CopyTo(resp, 3);
+                u.Send(resp, resp.Length, from);
+            }
+            catch (Exception e) { Console.Error.WriteLine("browser: " + e.Message); }
+        }
+    }
+
+    // ---- database files ----
+
+    public static bool IsSystemDb(string name) =>
+        name == "" || Regex.IsMatch(name, "^(master|tempdb|model|msdb)$", RegexOptions.IgnoreCase);
+
+    public static string DbPath(string name)
+    {
+        if (!Regex.IsMatch(name, @"^[\w\- ]+$")) throw new Exception("Invalid database name '" + name + "'.");
+        return Path.Combine(DataDir, name.ToLowerInvariant() + ".db");
+    }
+
+    public static SqliteConnection OpenFile(string path)
+    {
+        var c = new SqliteConnection("Data Source=" + path + ";Default Timeout=15");
+        c.Open();
+        Exec(c, "PRAGMA busy_timeout=15000; PRAGMA foreign_keys=ON;");
+        return c;
+    }
+
+    // Connection for a client session: in-memory for the system databases, else the file, created from the schema when new.
+    public static SqliteConnection OpenDatabase(string name)
+    {
+        if (IsSystemDb(name))
+        {
+            var m = new SqliteConnection("Data Source=:memory:");
+            m.Open();
+            return m;
+        }
+        string path = DbPath(name);
+        lock (fileLock)
+        {
+            bool isNew = !File.Exists(path);
+            var c = OpenFile(path);
+            if (!isNew || schemaFile == null) return c;
+            int n = 0;
+            try
+            {
+                Exec(c, "BEGIN");
+                foreach (string batch in Regex.Split(File.ReadAllText(schemaFile), @"^[ \t]*GO[ \t]*;?[ \t]*\r?$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    n++;
+                    if (batch.Trim().Length > 0) Exec(c, Translate(batch));
+                }
+                Exec(c, "COMMIT");
+                Console.Error.WriteLine("created database " + name + " (" + path + ") from " + schemaFile);
+                return c;
+            }
+            catch (Exception e)
+            {
+                c.Dispose();
+                foreach (string f in new[] { path, path + "-wal", path + "-shm" }) File.Delete(f);
+                string msg = "Schema batch " + n + " of " + schemaFile + " failed: " + Session.Clean(e.Message);
+                Console.Error.WriteLine(msg);
+                throw new Exception(msg);
+            }
+        }
+    }
+
+    public static void Exec(SqliteConnection c, string sql)
+    {
+        using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
+    }
+
+    static List<string> Column0(SqliteConnection c, string sql)
+    {
+        var l = new List<string>();
+        using (var cmd = c.CreateCommand())
+        {
+            cmd.CommandText = sql;
+            using (var r = cmd.ExecuteReader()) while (r.Read()) l.Add(Convert.ToString(r.GetValue(0)));
+        }
+        return l;
+    }
+
+    static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
+    static string Id(string s) => "\"" + s.Replace("\"", "\"\"") + "\"";
+
+    // ---- BACKUP DATABASE x TO DISK = 'f' / RESTORE DATABASE x FROM DISK = 'f' ----
+
+    static readonly Regex backupRe = new Regex(
+        @"(?:^|[;\s])(BACKUP|RESTORE)\s+DATABASE\s+(?:\[([^\]]+)\]|""([^""]+)""|([\w\-]+))\s+(?:TO|FROM)\s+DISK\s*=\s*(?:N?'((?:[^']|'')*)'|(@\w+))",
+        RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+    // Returns false if the statement is neither; else does it (throwing on failure).
+    public static bool BackupRestore(string sql, Dictionary<string, object> pars)
+    {
+        var m = backupRe.Match(sql);
+        if (!m.Success) return false;
+        string db = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value;
+        string file = m.Groups[5].Success ? m.Groups[5].Value.Replace("''", "'")
+            : pars != null && pars.TryGetValue(m.Groups[6].Value.TrimStart('@').ToLowerInvariant(), out object v) ? Convert.ToString(v) : null;
+        if (string.IsNullOrEmpty(file)) throw new Exception("No backup file given.");
+        if (IsSystemDb(db)) throw new Exception("BACKUP/RESTORE of system database '" + db + "' is not supported by this stand-in.");
+        file = Path.GetFullPath(file.Replace('\\', '/'));
+        string path = DbPath(db);
+        lock (fileLock)
+        {
+            if (m.Groups[1].Value.ToUpperInvariant() == "BACKUP")
+            {
+                if (!File.Exists(path)) throw new Exception("Database '" + db + "' does not exist. BACKUP DATABASE is terminating abnormally.");
+                if (File.Exists(file)) File.Delete(file);
+                using (var c = OpenFile(path)) Exec(c, "VACUUM INTO " + Lit(file));
+            }
+            else
+            {
+                if (!File.Exists(file)) throw new Exception("Cannot open backup device '" + file + "'. Operating system error 2(The system cannot find the file specified.). RESTORE DATABASE is terminating abnormally.");
+                if (!File.Exists(path)) { File.Copy(file, path); return true; }
+                using (var c = OpenFile(path))
+                {
+                    Exec(c, "ATTACH DATABASE " + Lit(file) + " AS bak");
+                    try
+                    {
+                        const string tables = ".sqlite_master WHERE type='table' AND (name NOT LIKE 'sqlite%' OR name='sqlite_sequence')";
+                        var src = Column0(c, "SELECT name FROM bak" + tables);
+                        Exec(c, "BEGIN IMMEDIATE; PRAGMA defer_foreign_keys=ON;");
+                        try
+                        {
+                            foreach (string t in Column0(c, "SELECT name FROM main" + tables))
+                            {
+                                Exec(c, "DELETE FROM main." + Id(t));
+                                if (!src.Contains(t)) continue;
+                                var have = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'bak')");
+                                var cols = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'main')").FindAll(have.Contains).ConvertAll(Id);
+                                if (cols.Count == 0) continue;
+                                string list = string.Join(",", cols);
+                                Exec(c, "INSERT INTO main." + Id(t) + " (" + list + ") SELECT " + list + " FROM bak." + Id(t));
+                            }
+                            Exec(c, "COMMIT");
+                        }
+                        catch { Exec(c, "ROLLBACK"); throw; }
+                    }
+                    finally { Exec(c, "DETACH DATABASE bak"); }
+                }
+            }
+        }
+        return true;
+    }
+
+    // ---- the few T-SQL spellings SQLite lacks (applied outside string literals, comments and "quoted" names) ----
+
+    static readonly Regex literals = new Regex(@"'(?:[^']|'')*'?|""(?:[^""]|"""")*""?|--[^\n]*|/\*.*?(?:\*/|$)", RegexOptions.Singleline);
+    static readonly (Regex, string)[] rewrites =
+    {
+        // session options and USE: no meaning here
+        (new Regex(@"(^|;)\s*(SET\s+(NOCOUNT|NO_BROWSETABLE|FMTONLY|XACT_ABORT|ANSI_\w+|QUOTED_IDENTIFIER|ARITHABORT|CONCAT_NULL_YIELDS_NULL|NUMERIC_ROUNDABORT|IMPLICIT_TRANSACTIONS|DATEFORMAT|DATEFIRST|LANGUAGE|TEXTSIZE|LOCK_TIMEOUT|DEADLOCK_PRIORITY|ROWCOUNT|STATISTICS\s+\w+|TRANSACTION\s+ISOLATION\s+LEVEL)|USE)\b[^;\n]*;?", RegexOptions.IgnoreCase | RegexOptions.Multiline), "$1"),
+        (new Regex(@"(\[dbo\]|\bdbo)\s*\.", RegexOptions.IgnoreCase), ""),
+        (new Regex(@"\b(big)?int\s+IDENTITY\s*(\(\s*-?\d+\s*,\s*-?\d+\s*\))?(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY(\s+(NON)?CLUSTERED)?", RegexOptions.IgnoreCase), "INTEGER PRIMARY KEY AUTOINCREMENT"),
+        (new Regex(@"\b(NON)?CLUSTERED\b", RegexOptions.IgnoreCase), ""),
+        (new Regex(@"\b(n?varchar|varbinary)\s*\(\s*max\s*\)", RegexOptions.IgnoreCase), "$1"),
+        (new Regex(@"\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY\b", RegexOptions.IgnoreCase), "last_insert_rowid()"),
+        (new Regex(@"@@ROWCOUNT\b", RegexOptions.IgnoreCase), "changes()"),
+        (new Regex(@"\bGETDATE\s*\(\s*\)", RegexOptions.IgnoreCase), "strftime('%Y-%m-%d %H:%M:%f','now','localtime')"),
+        (new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase), "IFNULL("),
+        (new Regex(@"\bLEN\s*\(", RegexOptions.IgnoreCase), "LENGTH("),
+        (new Regex(@"(?<![\w@#$])N(?=\x01)", RegexOptions.IgnoreCase), ""), // N'unicode literal' -> 'literal'
+    };
+
+    public static string Translate(string sql)
+    {
+        var kept = new List<string>();
+        string masked = literals.Replace(sql, m => { kept.Add(m.Value); return (m.Value[0] == '\'' ? "\x01" : "\x02") + (kept.Count - 1) + "\x03"; });
+        foreach (var (re, to) in rewrites) masked = re.Replace(masked, to);
+        return Regex.Replace(masked, "[\x01\x02]([0-9]+)\x03", m => kept[int.Parse(m.Groups[1].Value)]);
+    }
+}
