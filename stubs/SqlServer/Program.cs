@@ -131,7 +131,7 @@ static class Program
                 foreach (string batch in Regex.Split(File.ReadAllText(schemaFile), @"^[ \t]*GO[ \t]*;?[ \t]*\r?$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
                 {
                     n++;
-                    if (batch.Trim().Length > 0) Exec(c, Translate(batch));
+                    if (batch.Trim().Length > 0) Exec(c, batch);
                 }
                 Exec(c, "COMMIT");
                 Console.Error.WriteLine("created database " + name + " (" + path + ") from " + schemaFile);
@@ -226,32 +226,5 @@ static class Program
             }
         }
         return true;
-    }
-
-    // ---- the few T-SQL spellings SQLite lacks (applied outside string literals, comments and "quoted" names) ----
-
-    static readonly Regex literals = new Regex(@"'(?:[^']|'')*'?|""(?:[^""]|"""")*""?|--[^\n]*|/\*.*?(?:\*/|$)", RegexOptions.Singleline);
-    static readonly (Regex, string)[] rewrites =
-    {
-        // session options and USE: no meaning here
-        (new Regex(@"(^|;)\s*(SET\s+(NOCOUNT|NO_BROWSETABLE|FMTONLY|XACT_ABORT|ANSI_\w+|QUOTED_IDENTIFIER|ARITHABORT|CONCAT_NULL_YIELDS_NULL|NUMERIC_ROUNDABORT|IMPLICIT_TRANSACTIONS|DATEFORMAT|DATEFIRST|LANGUAGE|TEXTSIZE|LOCK_TIMEOUT|DEADLOCK_PRIORITY|ROWCOUNT|STATISTICS\s+\w+|TRANSACTION\s+ISOLATION\s+LEVEL)|USE)\b[^;\n]*;?", RegexOptions.IgnoreCase | RegexOptions.Multiline), "$1"),
-        (new Regex(@"(\[dbo\]|\bdbo)\s*\.", RegexOptions.IgnoreCase), ""),
-        (new Regex(@"\b(big)?int\s+IDENTITY\s*(\(\s*-?\d+\s*,\s*-?\d+\s*\))?(\s+NOT\s+NULL)?\s+PRIMARY\s+KEY(\s+(NON)?CLUSTERED)?", RegexOptions.IgnoreCase), "INTEGER PRIMARY KEY AUTOINCREMENT"),
-        (new Regex(@"\b(NON)?CLUSTERED\b", RegexOptions.IgnoreCase), ""),
-        (new Regex(@"\b(n?varchar|varbinary)\s*\(\s*max\s*\)", RegexOptions.IgnoreCase), "$1"),
-        (new Regex(@"\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY\b", RegexOptions.IgnoreCase), "last_insert_rowid()"),
-        (new Regex(@"@@ROWCOUNT\b", RegexOptions.IgnoreCase), "changes()"),
-        (new Regex(@"\bGETDATE\s*\(\s*\)", RegexOptions.IgnoreCase), "strftime('%Y-%m-%d %H:%M:%f','now','localtime')"),
-        (new Regex(@"\bISNULL\s*\(", RegexOptions.IgnoreCase), "IFNULL("),
-        (new Regex(@"\bLEN\s*\(", RegexOptions.IgnoreCase), "LENGTH("),
-        (new Regex(@"(?<![\w@#$])N(?=\x01)", RegexOptions.IgnoreCase), ""), // N'unicode literal' -> 'literal'
-    };
-
-    public static string Translate(string sql)
-    {
-        var kept = new List<string>();
-        string masked = literals.Replace(sql, m => { kept.Add(m.Value); return (m.Value[0] == '\'' ? "\x01" : "\x02") + (kept.Count - 1) + "\x03"; });
-        foreach (var (re, to) in rewrites) masked = re.Replace(masked, to);
-        return Regex.Replace(masked, "[\x01\x02]([0-9]+)\x03", m => kept[int.Parse(m.Groups[1].Value)]);
     }
 }

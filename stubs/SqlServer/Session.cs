@@ -360,7 +360,7 @@ class Session
                 bool results = false;
                 using (var cmd = db.CreateCommand())
                 {
-                    cmd.CommandText = Program.Translate(sql);
+                    cmd.CommandText = sql;
                     if (pars != null)
                         foreach (var p in pars) cmd.Parameters.Add(new SqliteParameter("@" + p.Key, ToSqlite(p.Value)));
                     if (cmd.CommandText.Trim().Length > 0)

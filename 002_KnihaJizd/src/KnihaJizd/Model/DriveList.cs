@@ -150,6 +150,8 @@ namespace KnihaJizd.Model
         public void RemoveDrive(int driveId)
         {
             DriveDict.Remove(driveId);
+            //s jizdou i jeji body, jinak by je prevzala dalsi jizda, ktera dostane stejne ID (GetNewDriveId)
+            DrivePointList.RemoveAll(dp => dp.DriveId == driveId);
         }
         public int GetNewDriveId()
         {

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+namespace PresentationControls
+{
+	#region class CheckBoxComboBoxItemList
+	/// <summary>
+	/// The check box wrappers of one CheckBoxComboBox, in the order of its Items.
+	/// </summary>
+	public class CheckBoxComboBoxItemList : List<CheckBoxComboBoxItem>
+	{
+		private CheckBoxComboBox _CheckBoxComboBox = null;
+
+		public CheckBoxComboBoxItemList(CheckBoxComboBox owner) : base()
+		{
+			_CheckBoxComboBox = owner;
+		}
+	}
+	#endregion
+}
