@@ -180,6 +180,7 @@ namespace KnihaJizd
                     try
                     {
                         dataGridView.DataSource = dialog.GetDrives();
+                        dataGridView.AutoResizeColumns();
                     }
                     catch (SqlException ex)
                     {

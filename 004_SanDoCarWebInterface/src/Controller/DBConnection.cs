@@ -9,7 +9,7 @@ namespace SanDoCarWebInterface.Controller
   
         private DBConnection() //privátní konstruktor nastaví připojení k databázi
         {
-            sqlConnection = new SqlConnection(@"Data Source=.\SQLEXPRESS;AttachDbFilename=E:\Dropbox\UPCE\Diplomka\verze1\SanDoCar\KnihaJizd\SandocarDB.mdf;Integrated Security=True;User Instance=True");
+            sqlConnection = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["SanDoCar"].ConnectionString);
         }
 
         public static DBConnection Instance

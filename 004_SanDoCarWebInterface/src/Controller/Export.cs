@@ -20,13 +20,14 @@ namespace SanDoCarWebInterface.Controller
         public static void ExportToPDF(string path, string heading, GridView dataGridView)
         {
             Document document = new Document(PageSize.A4, 10, 10, 42, 35);
-            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(path + "/File.pdf", FileMode.Create));
+            FileStream stream = new FileStream(path + "/File.pdf", FileMode.Create);
+            PdfWriter writer = PdfWriter.GetInstance(document, stream);
 
             document.Open();
             BaseFont baseF = BaseFont.CreateFont(@"Times-Roman", "Cp1250", false);
-            iTextSharp.text.Font fontP = new iTextSharp.text.Font(baseF, 10, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-            iTextSharp.text.Font fontN = new iTextSharp.text.Font(baseF, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLUE);
-            iTextSharp.text.Font fontT = new iTextSharp.text.Font(baseF, 8, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
+            iTextSharp.text.Font fontP = new iTextSharp.text.Font(baseF, 10, iTextSharp.text.Font.NORMAL, BaseColor.Black);
+            iTextSharp.text.Font fontN = new iTextSharp.text.Font(baseF, 12, iTextSharp.text.Font.NORMAL, BaseColor.Blue);
+            iTextSharp.text.Font fontT = new iTextSharp.text.Font(baseF, 8, iTextSharp.text.Font.NORMAL, BaseColor.Black);
 
             Paragraph title = new Paragraph(string.Format("{0}", heading), fontN);
             title.Alignment = Element.ALIGN_CENTER;
@@ -45,6 +46,7 @@ namespace SanDoCarWebInterface.Controller
             document.Add(new Paragraph(" "));
             document.Add(pdfTable);
             document.Close();
+            stream.Close(); // PdfWriter z iTextSharp.LGPLv2.Core soubor sám nezavře
         }
 
         public static void ExportToText(string path, string heading, string fileType, GridView dataGridView)

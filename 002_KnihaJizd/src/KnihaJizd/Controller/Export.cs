@@ -118,7 +118,8 @@ namespace KnihaJizd.Controller
             Document doc = new Document(PageSize.A4, 10f, 10f, 42f, 35f);
             // Outside any try, so a locked or invalid path throws to the caller. FileMode.Create
             // overwrites.
-            PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(filename, FileMode.Create));
+            FileStream stream = new FileStream(filename, FileMode.Create);
+            PdfWriter writer = PdfWriter.GetInstance(doc, stream);
 
             doc.Open();
 
@@ -162,8 +163,10 @@ namespace KnihaJizd.Controller
 
             doc.Add(p1);
             doc.Add(table);
-            // Close flushes the writer and releases the file before it is opened below.
+            // Close flushes the writer; the stream is closed here, since PdfWriter of
+            // iTextSharp.LGPLv2.Core leaves it open, so the file is released before it is opened below.
             doc.Close();
+            stream.Close();
 
             if (MyMessage.ShowQuestion("Dokument PDF byl vytvořen, chcete ho otevřít?"))
             {
