@@ -73,5 +73,89 @@ namespace Mapy.Properties {
                 this["DefaultCarColor"] = value;
             }
         }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1")]
+        public string MapyIP {
+            get {
+                return ((string)(this["MapyIP"]));
+            }
+            set {
+                this["MapyIP"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("15001")]
+        public int MapyPort {
+            get {
+                return ((int)(this["MapyPort"]));
+            }
+            set {
+                this["MapyPort"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1")]
+        public string GpsKonektorIP {
+            get {
+                return ((string)(this["GpsKonektorIP"]));
+            }
+            set {
+                this["GpsKonektorIP"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("15000")]
+        public int GpsKonektorPort {
+            get {
+                return ((int)(this["GpsKonektorPort"]));
+            }
+            set {
+                this["GpsKonektorPort"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5")]
+        public int GpsKonektorPeriod {
+            get {
+                return ((int)(this["GpsKonektorPeriod"]));
+            }
+            set {
+                this["GpsKonektorPeriod"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("4")]
+        public int RouteWidth {
+            get {
+                return ((int)(this["RouteWidth"]));
+            }
+            set {
+                this["RouteWidth"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Blue")]
+        public global::System.Drawing.Color RouteColor {
+            get {
+                return ((global::System.Drawing.Color)(this["RouteColor"]));
+            }
+            set {
+                this["RouteColor"] = value;
+            }
+        }
     }
 }

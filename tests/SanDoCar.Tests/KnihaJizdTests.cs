@@ -232,5 +232,31 @@ namespace SanDoCar.Tests
             Assert.Equal(new[] { "Databáze byla obnovena." }, Ui.Messages);
             Assert.Equal("Škoda Octavia", Sql("select car_name from car where car_id = 901"));
         }
+    
+        [Fact]
+        public void SendsListedTripsToMapsPipeAndTellsWhenMapyIsNotRunning()
+        {
+            string received = null;
+            object used = null;
+            Mapy.Controller.PipeServer maps = new Mapy.Controller.PipeServer();
+            maps.PipeMessage += m => { received = m; used = Ui.Get<object>(maps, "server"); };
+            maps.Listen("Drive");
+            Action send = () => Ui.Run(() =>
+            {
+                using (MainForm form = Admin())
+                {
+                    Ui.Click(form, "sestavitMenuItem");
+                    Ui.Click(form, "mapaMenuItem");
+                }
+            }, Period("allRadioButton", Day, Day));
+            send();
+            // the map's next pipe is closed, as when Mapy ends
+            for (int i = 0; i < 50 && (received == null || Ui.Get<object>(maps, "server") == used); i++) Thread.Sleep(100);
+            Ui.Get<IDisposable>(maps, "server").Dispose();
+            Assert.Equal("901;2026-03-02T08:00:00|901;2026-03-05T09:00:00", received);
+
+            send();
+            Assert.Equal(new[] { "Aplikace Mapy není spuštěna." }, Ui.Messages);
+        }
     }
 }

@@ -34,8 +34,8 @@ namespace Mapy.Controller
         /// </summary>
         public Udp()
         {
-            // The listener binds the Mapy port, and SendUdpRequest binds the same port again for
-            // sending. That second bind can fail while the listener holds it.
+            // The listener binds the Mapy port, and SendUdpRequest sends through this same socket,
+            // so the GPS konektor's reply comes back to the port the listener holds.
             listener = new UdpClient(listenPort);
             groupEP = new IPEndPoint(IPAddress.Any, listenPort);
         }
@@ -47,16 +47,11 @@ namespace Mapy.Controller
         public void SendUdpRequest(int carId)
         {   
             IPAddress serverIp = IPAddress.Parse(Settings.Default.GpsKonektorIP);
-            IPAddress myIp = IPAddress.Parse(Settings.Default.MapyIP);
             IPEndPoint endPoint = new IPEndPoint(serverIp, Settings.Default.GpsKonektorPort);
-            IPEndPoint myEndPoint = new IPEndPoint(myIp, listenPort);
             byte[] bytes = setBuffer(carId);
             try
             {
-                UdpClient udp_client = new UdpClient();
-                udp_client.Client.Bind(myEndPoint);
-                udp_client.Send(bytes, bytes.Length, endPoint);
-                udp_client.Close();
+                listener.Send(bytes, bytes.Length, endPoint);
             }
             catch (Exception e)
             {
@@ -121,6 +116,8 @@ namespace Mapy.Controller
         {
             int numberOfBytes;
             DrivePoint dp = null;
+            // Each call waits for a new reply, so the flag left by the previous position is cleared.
+            done = false;
 
             // This blocks on Receive until a valid position arrives. A socket error only shows a
             // message and loops again.

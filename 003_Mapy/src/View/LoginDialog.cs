@@ -1,0 +1,9 @@
+namespace Mapy.View
+{
+    /// <summary>
+    /// Přihlášení uživatele do Map; stejný dialog jako v Knize jízd.
+    /// </summary>
+    public class LoginDialog : KnihaJizd.View.LoginDialog
+    {
+    }
+}

@@ -1,0 +1,391 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.IO.Pipes;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using GMap.NET;
+using GMap.NET.WindowsForms;
+using GMap.NET.WindowsForms.Markers;
+using Mapy;
+using Mapy.Controller;
+using Mapy.Model;
+using Mapy.Properties;
+using Xunit;
+
+namespace SanDoCar.Tests
+{
+    /// <summary>
+    /// Mapy (M1–M11): the main window with the GMap.NET stand-in, trips of car 231 from the database, the GPS konektor stand-in.
+    /// </summary>
+    [Collection("db")]
+    public class MapyTests
+    {
+        // two trips of car 231, the second starting where the first ends
+        private const string Trips = "231;2026-12-01T08:00:00|231;2026-12-01T10:00:00";
+
+        static MapyTests()
+        {
+            KnihaJizdTests.Sql("insert into car (car_id, car_name) values (231, 'Mapy')");
+            KnihaJizdTests.Sql("insert into [user] (user_id, user_login, user_password, user_email, user_role) values (231, 'mapy', '6e017b5464f820a6c1bb5e9f6d711a667a80d8ea', 'mapy@localhost', 2)");
+            KnihaJizdTests.Sql("insert into user_car (user_car_user, user_car_car) values (231, 231)");
+            AddTrip(2311, new DateTime(2026, 12, 1, 8, 0, 0), 49.0, "Brno", "Blansko");
+            AddTrip(2312, new DateTime(2026, 12, 1, 10, 0, 0), 49.1, "Blansko", "Boskovice");
+        }
+
+        public MapyTests()
+        {
+            Settings.Default.MapyPort = 15101;
+            Settings.Default.GpsKonektorPort = 15100;
+            Settings.Default.RouteColor = Color.Blue;
+        }
+
+        private static void AddTrip(int id, DateTime start, double lat, string from, string to)
+        {
+            KnihaJizdTests.Sql("insert into drive values (@p0, 231, @p1, @p2, @p3, @p4, 5, '00:10:00', 30, 0)", id, start, start.AddMinutes(10), from, to);
+            for (int i = 0; i < 5; i++)
+                KnihaJizdTests.Sql("insert into drive_point values (@p0, @p1, 231, @p2, 0, @p3, @p4, @p5, 90, 7, 9, 0, 0, 12, 128, 0)",
+                    id * 10 + i, id, start.AddMinutes(2.5 * i), lat + 0.025 * i, lat - 33 + 0.025 * i, 20 + 10 * i);
+        }
+
+        private static object F(object o, string name)
+        {
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return field.GetValue(o);
+            }
+        }
+
+        private static void Click(object o, string item) => ((ToolStripItem)F(o, item)).PerformClick();
+
+        private static bool Pump(Func<bool> done, int ms = 10000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        /// <summary>Runs the shown main window; at the end its UDP port and pipe are given back, as closing the program would.</summary>
+        private static void WithMap(Action<MainForm> act, Action<Form> handle = null)
+        {
+            Ui.Run(() =>
+            {
+                MainForm f = new MainForm();
+                f.Show();
+                // Mono posts every WindowsFormsSynchronizationContext call (BackgroundWorker's end) to the process's first UI thread
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, f);
+                try { act(f); }
+                finally
+                {
+                    ((UdpClient)F(F(f, "udp"), "listener")).Close();
+                    Pump(() => F(F(f, "pipeServer"), "server") != null);
+                    ((IDisposable)F(F(f, "pipeServer"), "server")).Dispose();
+                    f.Dispose();
+                }
+            }, d =>
+            {
+                // the main window is the test's own; every other window goes to handle
+                if (d is MainForm) return;
+                if (handle != null) handle(d); else d.Close();
+            });
+        }
+
+        /// <summary>The route arrives as from Kniha jízd (the pipe itself is tried in the M3 test).</summary>
+        private static GMapOverlay Load(MainForm f)
+        {
+            typeof(MainForm).GetMethod("pipeServer_PipeMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { Trips });
+            return (GMapOverlay)F(f, "overlay");
+        }
+
+        private static int Count(Bitmap b, Color c)
+        {
+            int n = 0;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                {
+                    Color p = b.GetPixel(x, y);
+                    if (Math.Abs(p.R - c.R) + Math.Abs(p.G - c.G) + Math.Abs(p.B - c.B) < 60) n++;
+                }
+            return n;
+        }
+
+        /// <summary>Logs user mapy in, trying each password in turn while the dialog stays open.</summary>
+        private static void LogIn(Form d, params string[] passwords)
+        {
+            int n = 0;
+            bool busy = false;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
+            t.Tick += (s, e) =>
+            {
+                if (busy) return;
+                if (!d.Visible || n == passwords.Length) { t.Dispose(); return; }
+                busy = true;
+                ((TextBox)F(d, "loginTextBox")).Text = "mapy";
+                ((TextBox)F(d, "passwordTextBox")).Text = passwords[n++];
+                ((Button)F(d, "prihlasitButton")).PerformClick();
+                busy = false;
+            };
+            t.Start();
+        }
+
+        private static Process Konektor(string positions)
+        {
+            StringBuilder output = new StringBuilder();
+            Process p = Servers.Start("GprsGps.exe", "--port 15100 --positions \"" + positions + "\"", output);
+            for (int i = 0; i < 100 && output.ToString().Length == 0; i++) Thread.Sleep(100);
+            return p;
+        }
+
+        [Fact]
+        public void M1_M9_M11_MapShowsCoordinatesUnderMouse_KonecCloses()
+        {
+            WithMap(f =>
+            {
+                Control map = (Control)F(f, "gmap");
+                map.GetType().GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(map, new object[] { new MouseEventArgs(MouseButtons.None, 0, map.Width / 2, map.Height / 2, 0) });
+                Assert.Matches("^GPS souřadnice: 49°4[78]'[0-9.]+\"N, 15°3[4-7]'[0-9.]+\"E$", ((ToolStripStatusLabel)F(f, "poziceStatusBar")).Text);
+                Click(f, "konecToolStripMenuItem");
+                Assert.False(f.Visible);
+            });
+        }
+
+        [Fact]
+        public void M2_LogInRefusesWrongPassword_LogOutReturns()
+        {
+            WithMap(f =>
+            {
+                Click(f, "přihlásitToolStripMenuItem");
+                Assert.Equal("Uživatel: mapy", ((Label)F(f, "loginLabel")).Text);
+                Assert.True(((ToolStripItem)F(f, "dejPoziciToolStripMenuItem")).Enabled);
+                Click(f, "odhlásitToolStripMenuItem");
+                Assert.Equal("Uživatel: Nepřihlášen", ((Label)F(f, "loginLabel")).Text);
+                Assert.False(((ToolStripItem)F(f, "dejPoziciToolStripMenuItem")).Enabled);
+            }, d => LogIn(d, "spatne", "heslo"));
+            Assert.Equal(new[] { "Špatné uživatelské jméno nebo heslo." }, Ui.Messages);
+        }
+
+        [Fact]
+        public void M3_PipeMessagesDrawTripsWithMarkers_ZrusitTrasuRemovesThem()
+        {
+            WithMap(f =>
+            {
+                GMapOverlay overlay = (GMapOverlay)F(f, "overlay");
+                // as Kniha jízd sends its grid: the second message (one trip) replaces the first
+                foreach (string message in new[] { "231;2026-12-01T10:00:00", Trips })
+                {
+                    using (NamedPipeClientStream pipe = new NamedPipeClientStream(".", "Drive", PipeDirection.Out))
+                    {
+                        pipe.Connect(2000);
+                        byte[] bytes = Encoding.UTF8.GetBytes(message);
+                        pipe.Write(bytes, 0, bytes.Length);
+                    }
+                    Assert.True(Pump(() => overlay.Routes.Count == message.Split('|').Length));
+                }
+                Assert.Equal(new PointLatLng(49.1, 16.1), overlay.Markers[1].Position);
+                // the second trip starts where the first ends, so it gets no green start marker
+                Assert.Equal(new[] { "Start:Brno", "Cíl: Blansko", "Cíl: Boskovice" }, overlay.Markers.Select(m => m.ToolTipText));
+                Assert.IsType<GMapMarkerGoogleGreen>(overlay.Markers[0]);
+                Click(f, "zrušitTrasuToolStripMenuItem1");
+                Assert.DoesNotContain(overlay, ((GMapControl)F(f, "gmap")).Overlays);
+            });
+        }
+
+        [Fact]
+        public void M4_AnimationRunsPausesContinuesStops_SettingsRecolourTheCar()
+        {
+            Settings.Default.DefaultCarColor = Color.Black;
+            WithMap(f =>
+            {
+                GMapOverlay overlay = Load(f);
+                Click(f, "spustitAnimaciToolStripMenuItem");
+                ((NumericUpDown)F(f, "numericUpDown")).Value = 200;
+                MyCustomMarker car = (MyCustomMarker)F(f, "carMarker");
+                Assert.True(Pump(() => car.Position.Lat > 49.03));
+                Assert.StartsWith("Rychlost: ", car.ToolTipText);
+                Click(f, "pozastavitAnimaciToolStripMenuItem");
+                PointLatLng paused = car.Position;
+                Pump(() => false, 1500);
+                Assert.Equal(paused, car.Position);
+                Click(f, "pozastavitAnimaciToolStripMenuItem");
+                Click(f, "nastaveníToolStripMenuItem");
+                Assert.True(Pump(() => Count(car.B, Color.Red) > 20));
+                Click(f, "zastavitToolStripMenuItem");
+                Assert.DoesNotContain(car, overlay.Markers);
+            }, d =>
+            {
+                ((Button)F(d, "colorButton")).BackColor = Color.Red;
+                ((Button)F(d, "okButton")).PerformClick();
+            });
+        }
+
+        [Fact]
+        public void M5_RouteSettingsChangeWidthAndColour()
+        {
+            Settings.Default.RouteWidth = 4;
+            WithMap(f =>
+            {
+                Load(f);
+                Click(f, "nastaveníToolStripMenuItem4");
+                Pen stroke = ((GMapRoute)F(f, "route")).Stroke;
+                Assert.Equal(9f, stroke.Width);
+                Assert.Equal(Color.Green.ToArgb(), stroke.Color.ToArgb());
+            }, d =>
+            {
+                ((NumericUpDown)F(d, "widthNumericUpDown")).Value = 9;
+                ((Button)F(d, "colorButton")).BackColor = Color.Green;
+                ((Button)F(d, "okButton")).PerformClick();
+            });
+        }
+
+        [Fact]
+        public void M6_PositionOnceThenPeriodicFollowsTheKonektor_StopEnds()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n");
+            Settings.Default.GpsKonektorPeriod = 1;
+            Process konektor = Konektor(file);
+            bool periodic = false;
+            try
+            {
+                WithMap(f =>
+                {
+                    Func<MyCustomMarker> car = () => (MyCustomMarker)F(f, "carMarker");
+                    Click(f, "přihlásitToolStripMenuItem");
+                    Click(f, "zjistitPolohuToolStripMenuItem");
+                    Assert.True(Pump(() => car() != null && car().Position.Lat == 49.5));
+                    Assert.Equal("Rychlost: 54 Km/h\nAzimut: 135°\nGPS satelity: 7/9\nKlíček: Zapnut", car().ToolTipText);
+                    Assert.Equal(car().Position, ((GMapControl)F(f, "gmap")).Position);
+                    periodic = true;
+                    Click(f, "zjistitPolohuToolStripMenuItem");
+                    foreach (double lat in new[] { 49.6, 49.7 })
+                    {
+                        File.WriteAllText(file, "231 " + lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 16.5 0 200 7 9 0\n");
+                        Assert.True(Pump(() => car().Position.Lat == lat));
+                    }
+                    Click(f, "zastavitZjišťováníPolohyToolStripMenuItem");
+                    Pump(() => !((BackgroundWorker)F(f, "bw")).IsBusy);
+                    File.WriteAllText(file, "231 49.8 16.5 0 200 7 9 0\n");
+                    Pump(() => false, 2500);
+                    Assert.Equal(49.7, car().Position.Lat);
+                }, d =>
+                {
+                    if (d is Mapy.View.LoginDialog) { LogIn(d, "heslo"); return; }
+                    ((CheckBox)F(d, "infoCheckBox")).Checked = true;
+                    ((CheckBox)F(d, "periodCheckBox")).Checked = periodic;
+                    ((Button)F(d, "okButton")).PerformClick();
+                });
+            }
+            finally
+            {
+                Servers.Stop(konektor);
+                File.Delete(file);
+            }
+            Assert.Empty(Ui.Messages);
+        }
+
+        [Fact]
+        public void M6_UdpRefusesAShortReplyAndACarTheKonektorDoesNotKnow()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n");
+            Process konektor = Konektor(file);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Udp udp = new Udp();
+                    try
+                    {
+                        using (UdpClient other = new UdpClient())
+                            other.Send(new byte[10], 10, "127.0.0.1", Settings.Default.MapyPort);
+                        udp.ReceivePosition();
+                        udp.SendUdpRequest(99);
+                        udp.ReceivePosition();
+                        Assert.Null(udp.DivePoint);
+                    }
+                    finally { ((UdpClient)F(udp, "listener")).Close(); }
+                });
+            }
+            finally
+            {
+                Servers.Stop(konektor);
+                File.Delete(file);
+            }
+            Assert.Equal(new[] { "UDP server vrátil jiný počet bajtů než 63.", "GPS konektor vrátil neplatná data.\nNejspíše není připojen na GPS jednotku." }, Ui.Messages);
+        }
+
+        [Fact]
+        public void M7_PrintedPageCarriesTheMap()
+        {
+            WithMap(f =>
+            {
+                Load(f);
+                using (Bitmap page = new Bitmap(1200, 900))
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    PrintDocument document = (PrintDocument)F(f, "printDocument");
+                    Rectangle bounds = new Rectangle(0, 0, page.Width, page.Height);
+                    typeof(MainForm).GetMethod("printDocument_PrintPage", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(f, new object[] { document, new PrintPageEventArgs(g, bounds, bounds, document.DefaultPageSettings) });
+                    Assert.True(Count(page, Color.Blue) > 100);
+                }
+            });
+        }
+
+        [Fact]
+        public void M8_ExportWritesJpgAndPng()
+        {
+            string jpg = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg"), png = Path.ChangeExtension(jpg, "png");
+            // the type the user picks in the dialog (its window is reused by Mono, so one export per run)
+            foreach (int type in new[] { 1, 2 })
+                WithMap(f =>
+                {
+                    Load(f);
+                    ((SaveFileDialog)F(f, "saveFileDialog")).FilterIndex = type;
+                    Click(f, "doJPGToolStripMenuItem");
+                }, d => Ui.ChooseFile(d, type == 1 ? jpg : png));
+            Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(jpg).Take(2));
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
+            using (Bitmap picture = new Bitmap(png)) Assert.True(Count(picture, Color.Blue) > 100);
+            File.Delete(jpg);
+            File.Delete(png);
+        }
+
+        [Fact]
+        public void M10_SpustitGpsKonektorStartsItFromMapysFolder()
+        {
+            Environment.CurrentDirectory = Servers.Dir;
+            int[] before = Process.GetProcesses().Select(p => p.Id).ToArray();
+            WithMap(f => Click(f, "otevřítGPSKonektorToolStripMenuItem"));
+            byte[] reply = null;
+            using (UdpClient client = new UdpClient())
+            {
+                client.Client.ReceiveTimeout = 500;
+                // request for car 1: magic 0xAAAA, Res, Id, SubNet, Type 1, checksum
+                byte[] request = { 0xAA, 0xAA, 0, 1, 0, 1, 0x56 };
+                for (int i = 0; i < 20 && reply == null; i++)
+                {
+                    client.Send(request, request.Length, "127.0.0.1", 15000);
+                    try { System.Net.IPEndPoint from = null; reply = client.Receive(ref from); } catch (SocketException) { }
+                }
+            }
+            foreach (Process p in Process.GetProcesses().Where(p => !before.Contains(p.Id)))
+                if (File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("GprsGps.exe")) Servers.Stop(p);
+            Assert.Equal(63, reply.Length);
+            Assert.Equal(49.1951, BitConverter.ToDouble(reply, 11));
+        }
+    }
+}
