@@ -258,5 +258,16 @@ namespace SanDoCar.Tests
             send();
             Assert.Equal(new[] { "Aplikace Mapy není spuštěna." }, Ui.Messages);
         }
+    
+        [Fact]
+        public void CarUpdateFailingPartWayLeavesTheCarAsItWas()
+        {
+            Sql("insert into user_car (user_car_user, user_car_car) values (1, 901)");
+            // the second link of the same user breaks the key after the rename and the delete ran
+            Ui.Run(() => CarManagement.UpdateCar(901, "Přejmenováno", new System.Collections.Generic.List<int> { 1, 1 }));
+            Assert.Single(Ui.Messages);
+            Assert.Equal("Škoda Octavia", Sql("select car_name from car where car_id = 901"));
+            Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from user_car where user_car_car = 901")));
+        }
     }
 }
