@@ -12,6 +12,7 @@ using KnihaJizd.Properties;
 using KnihaJizd.View;
 using PresentationControls;
 using Xunit;
+using static SanDoCar.Tests.KnihaJizdTests;
 
 namespace SanDoCar.Tests
 {
@@ -19,17 +20,6 @@ namespace SanDoCar.Tests
     [Collection("db")]
     public class ImportTests
     {
-        private static object Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(Settings.Default.ConString))
-            {
-                c.Open();
-                SqlCommand command = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
         private static void AddUser(int id, string login)
         {
             Sql("insert into [user] (user_id, user_login, user_password, user_email, user_role) values (@p0, @p1, 'x', null, 2)", id, login);
