@@ -94,12 +94,7 @@ namespace SanDoCar.Tests
                     ((IDisposable)F(F(f, "pipeServer"), "server")).Dispose();
                     f.Dispose();
                 }
-            }, d =>
-            {
-                // the main window is the test's own; every other window goes to handle
-                if (d is MainForm) return;
-                if (handle != null) handle(d); else d.Close();
-            });
+            }, handle);
         }
 
         /// <summary>The route arrives as from Kniha jízd (the pipe itself is tried in the M3 test).</summary>
