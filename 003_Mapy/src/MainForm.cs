@@ -372,8 +372,9 @@ namespace Mapy
         {
             this.overlay.Routes.Clear();
             this.overlay.Markers.Clear();
-            // Any running animation is dropped, because it holds the old route lists. The next
-            // start builds a new one from the current data.
+            // Any running animation is ended and dropped, because it holds the old route lists. The
+            // next start builds a new one from the current data.
+            if (this.animation != null) this.animation.End();
             this.animation = null;
             this.InitializeAnimationComponent();
 
@@ -474,6 +475,8 @@ namespace Mapy
         {
             using (PrintPreviewDialog dlg = new PrintPreviewDialog())
             {
+                // Mono leaves the controller of the last print or preview on the document.
+                this.printDocument.PrintController = new StandardPrintController();
                 dlg.Document = this.printDocument;
                 dlg.ShowDialog();
             }
@@ -485,6 +488,7 @@ namespace Mapy
             PrintDialog dlg = new PrintDialog();
             try
             {
+                this.printDocument.PrintController = new StandardPrintController();
                 dlg.Document = this.printDocument;
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -672,10 +676,10 @@ namespace Mapy
         /// </summary>
         private void changeRouteSetting()
         {
-            if (this.route != null)
+            foreach (GMapRoute item in this.overlay.Routes)
             {
-                this.route.Stroke.Width = Settings.Default.RouteWidth;
-                this.route.Stroke.Color = Settings.Default.RouteColor;
+                item.Stroke.Width = Settings.Default.RouteWidth;
+                item.Stroke.Color = Settings.Default.RouteColor;
             }
             this.gmap.Invalidate();
         }
@@ -738,8 +742,8 @@ namespace Mapy
                     else
                     {
                         // The background listen starts before the request is sent, so a fast reply
-                        // is not missed.
-                        bw.RunWorkerAsync();
+                        // is not missed. A listen still waiting for an earlier reply takes this one too.
+                        if (!bw.IsBusy) bw.RunWorkerAsync();
                         this.udp.SendUdpRequest(this.CarIdToOnlinePosition);
                     }
                 }
@@ -829,7 +833,7 @@ namespace Mapy
         /// <param name="e"></param>
         private void timer_Tick(object sender, EventArgs e)
         {
-            bw.RunWorkerAsync();
+            if (!bw.IsBusy) bw.RunWorkerAsync();
             this.udp.SendUdpRequest(this.CarIdToOnlinePosition);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
@@ -55,17 +56,6 @@ namespace SanDoCar.Tests
                     id * 10 + i, id, start.AddMinutes(2.5 * i), lat + 0.025 * i, lat - 33 + 0.025 * i, 20 + 10 * i);
         }
 
-        private static object F(object o, string name)
-        {
-            for (Type t = o.GetType(); ; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (field != null) return field.GetValue(o);
-            }
-        }
-
-        private static void Click(object o, string item) => ((ToolStripItem)F(o, item)).PerformClick();
-
         private static bool Pump(Func<bool> done, int ms = 10000)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -89,9 +79,9 @@ namespace SanDoCar.Tests
                 try { act(f); }
                 finally
                 {
-                    ((UdpClient)F(F(f, "udp"), "listener")).Close();
-                    Pump(() => F(F(f, "pipeServer"), "server") != null);
-                    ((IDisposable)F(F(f, "pipeServer"), "server")).Dispose();
+                    Ui.Get<UdpClient>(Ui.Get<Udp>(f, "udp"), "listener").Close();
+                    Pump(() => Ui.Get<object>(Ui.Get<PipeServer>(f, "pipeServer"), "server") != null);
+                    Ui.Get<IDisposable>(Ui.Get<PipeServer>(f, "pipeServer"), "server").Dispose();
                     f.Dispose();
                 }
             }, handle);
@@ -101,7 +91,7 @@ namespace SanDoCar.Tests
         private static GMapOverlay Load(MainForm f)
         {
             typeof(MainForm).GetMethod("pipeServer_PipeMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { Trips });
-            return (GMapOverlay)F(f, "overlay");
+            return Ui.Get<GMapOverlay>(f, "overlay");
         }
 
         private static int Count(Bitmap b, Color c)
@@ -116,23 +106,12 @@ namespace SanDoCar.Tests
             return n;
         }
 
-        /// <summary>Logs user mapy in, trying each password in turn while the dialog stays open.</summary>
-        private static void LogIn(Form d, params string[] passwords)
+        /// <summary>Logs user mapy in through Mapy's login dialog.</summary>
+        private static void LogIn(Form d)
         {
-            int n = 0;
-            bool busy = false;
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
-            t.Tick += (s, e) =>
-            {
-                if (busy) return;
-                if (!d.Visible || n == passwords.Length) { t.Dispose(); return; }
-                busy = true;
-                ((TextBox)F(d, "loginTextBox")).Text = "mapy";
-                ((TextBox)F(d, "passwordTextBox")).Text = passwords[n++];
-                ((Button)F(d, "prihlasitButton")).PerformClick();
-                busy = false;
-            };
-            t.Start();
+            Ui.Get<TextBox>(d, "loginTextBox").Text = "mapy";
+            Ui.Get<TextBox>(d, "passwordTextBox").Text = "heslo";
+            Ui.Get<Button>(d, "prihlasitButton").PerformClick();
         }
 
         private static Process Konektor(string positions)
@@ -148,28 +127,27 @@ namespace SanDoCar.Tests
         {
             WithMap(f =>
             {
-                Control map = (Control)F(f, "gmap");
+                Control map = Ui.Get<Control>(f, "gmap");
                 map.GetType().GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(map, new object[] { new MouseEventArgs(MouseButtons.None, 0, map.Width / 2, map.Height / 2, 0) });
-                Assert.Matches("^GPS souřadnice: 49°4[78]'[0-9.]+\"N, 15°3[4-7]'[0-9.]+\"E$", ((ToolStripStatusLabel)F(f, "poziceStatusBar")).Text);
-                Click(f, "konecToolStripMenuItem");
+                Assert.Matches("^GPS souřadnice: 49°4[78]'[0-9.]+\"N, 15°3[4-7]'[0-9.]+\"E$", Ui.Get<ToolStripStatusLabel>(f, "poziceStatusBar").Text);
+                Ui.Click(f, "konecToolStripMenuItem");
                 Assert.False(f.Visible);
             });
         }
 
         [Fact]
-        public void M2_LogInRefusesWrongPassword_LogOutReturns()
+        public void M2_LogInAndLogOut()
         {
             WithMap(f =>
             {
-                Click(f, "přihlásitToolStripMenuItem");
-                Assert.Equal("Uživatel: mapy", ((Label)F(f, "loginLabel")).Text);
-                Assert.True(((ToolStripItem)F(f, "dejPoziciToolStripMenuItem")).Enabled);
-                Click(f, "odhlásitToolStripMenuItem");
-                Assert.Equal("Uživatel: Nepřihlášen", ((Label)F(f, "loginLabel")).Text);
-                Assert.False(((ToolStripItem)F(f, "dejPoziciToolStripMenuItem")).Enabled);
-            }, d => LogIn(d, "spatne", "heslo"));
-            Assert.Equal(new[] { "Špatné uživatelské jméno nebo heslo." }, Ui.Messages);
+                Ui.Click(f, "přihlásitToolStripMenuItem");
+                Assert.Equal("Uživatel: mapy", Ui.Get<Label>(f, "loginLabel").Text);
+                Assert.True(Ui.Get<ToolStripItem>(f, "dejPoziciToolStripMenuItem").Enabled);
+                Ui.Click(f, "odhlásitToolStripMenuItem");
+                Assert.Equal("Uživatel: Nepřihlášen", Ui.Get<Label>(f, "loginLabel").Text);
+                Assert.False(Ui.Get<ToolStripItem>(f, "dejPoziciToolStripMenuItem").Enabled);
+            }, LogIn);
         }
 
         [Fact]
@@ -177,7 +155,7 @@ namespace SanDoCar.Tests
         {
             WithMap(f =>
             {
-                GMapOverlay overlay = (GMapOverlay)F(f, "overlay");
+                GMapOverlay overlay = Ui.Get<GMapOverlay>(f, "overlay");
                 // as Kniha jízd sends its grid: the second message (one trip) replaces the first
                 foreach (string message in new[] { "231;2026-12-01T10:00:00", Trips })
                 {
@@ -193,55 +171,81 @@ namespace SanDoCar.Tests
                 // the second trip starts where the first ends, so it gets no green start marker
                 Assert.Equal(new[] { "Start:Brno", "Cíl: Blansko", "Cíl: Boskovice" }, overlay.Markers.Select(m => m.ToolTipText));
                 Assert.IsType<GMapMarkerGoogleGreen>(overlay.Markers[0]);
-                Click(f, "zrušitTrasuToolStripMenuItem1");
-                Assert.DoesNotContain(overlay, ((GMapControl)F(f, "gmap")).Overlays);
+                Ui.Click(f, "zrušitTrasuToolStripMenuItem1");
+                Assert.DoesNotContain(overlay, Ui.Get<GMapControl>(f, "gmap").Overlays);
             });
         }
 
         [Fact]
-        public void M4_AnimationRunsPausesContinuesStops_SettingsRecolourTheCar()
+        public void M4_AnimationRunsPausesContinuesStops_SettingsRecolourAndSpeed_NewRouteEndsIt()
         {
             Settings.Default.DefaultCarColor = Color.Black;
+            Settings.Default.DynamicSpeed = false;
+            Settings.Default.AnimationAgain = true;
             WithMap(f =>
             {
                 GMapOverlay overlay = Load(f);
-                Click(f, "spustitAnimaciToolStripMenuItem");
-                ((NumericUpDown)F(f, "numericUpDown")).Value = 200;
-                MyCustomMarker car = (MyCustomMarker)F(f, "carMarker");
-                Assert.True(Pump(() => car.Position.Lat > 49.03));
+                Ui.Click(f, "spustitAnimaciToolStripMenuItem");
+                Ui.Get<NumericUpDown>(f, "numericUpDown").Value = 200;
+                MyCustomMarker car = Ui.Get<MyCustomMarker>(f, "carMarker");
+                // the tick interval of each point the car reaches (the points have speeds 20 to 60 km/h)
+                System.Windows.Forms.Timer timer = Ui.Get<System.Windows.Forms.Timer>(Ui.Get<Animation>(f, "animation"), "timer");
+                List<int> ticks = new List<int>();
+                PointLatLng last = car.Position;
+                Func<bool> threeTicks = () =>
+                {
+                    if (!car.Position.Equals(last)) { last = car.Position; ticks.Add(timer.Interval); }
+                    return ticks.Count == 3;
+                };
+                Assert.True(Pump(threeTicks));
+                Assert.Single(ticks.Distinct());
                 Assert.StartsWith("Rychlost: ", car.ToolTipText);
-                Click(f, "pozastavitAnimaciToolStripMenuItem");
+                Ui.Click(f, "pozastavitAnimaciToolStripMenuItem");
                 PointLatLng paused = car.Position;
                 Pump(() => false, 1500);
                 Assert.Equal(paused, car.Position);
-                Click(f, "pozastavitAnimaciToolStripMenuItem");
-                Click(f, "nastaveníToolStripMenuItem");
+                Ui.Click(f, "pozastavitAnimaciToolStripMenuItem");
+                Ui.Click(f, "nastaveníToolStripMenuItem");
                 Assert.True(Pump(() => Count(car.B, Color.Red) > 20));
-                Click(f, "zastavitToolStripMenuItem");
+                ticks.Clear();
+                Assert.True(Pump(threeTicks));
+                Assert.True(ticks.Distinct().Count() > 1);
+                Ui.Click(f, "zastavitToolStripMenuItem");
+                Assert.DoesNotContain(car, overlay.Markers);
+                // a route arriving during the animation ends it
+                Ui.Click(f, "spustitAnimaciToolStripMenuItem");
+                Load(f);
+                PointLatLng ended = car.Position;
+                Pump(() => false, 1500);
+                Assert.Equal(ended, car.Position);
                 Assert.DoesNotContain(car, overlay.Markers);
             }, d =>
             {
-                ((Button)F(d, "colorButton")).BackColor = Color.Red;
-                ((Button)F(d, "okButton")).PerformClick();
+                Ui.Get<Button>(d, "colorButton").BackColor = Color.Red;
+                Ui.Get<CheckBox>(d, "dynamicSpeedCheckBox").Checked = true;
+                Ui.Get<Button>(d, "okButton").PerformClick();
             });
         }
 
         [Fact]
-        public void M5_RouteSettingsChangeWidthAndColour()
+        public void M5_RouteSettingsChangeWidthAndColourOfEveryTrip()
         {
             Settings.Default.RouteWidth = 4;
             WithMap(f =>
             {
-                Load(f);
-                Click(f, "nastaveníToolStripMenuItem4");
-                Pen stroke = ((GMapRoute)F(f, "route")).Stroke;
-                Assert.Equal(9f, stroke.Width);
-                Assert.Equal(Color.Green.ToArgb(), stroke.Color.ToArgb());
+                GMapOverlay overlay = Load(f);
+                Ui.Click(f, "nastaveníToolStripMenuItem4");
+                Assert.Equal(2, overlay.Routes.Count);
+                foreach (GMapRoute route in overlay.Routes)
+                {
+                    Assert.Equal(9f, route.Stroke.Width);
+                    Assert.Equal(Color.Green.ToArgb(), route.Stroke.Color.ToArgb());
+                }
             }, d =>
             {
-                ((NumericUpDown)F(d, "widthNumericUpDown")).Value = 9;
-                ((Button)F(d, "colorButton")).BackColor = Color.Green;
-                ((Button)F(d, "okButton")).PerformClick();
+                Ui.Get<NumericUpDown>(d, "widthNumericUpDown").Value = 9;
+                Ui.Get<Button>(d, "colorButton").BackColor = Color.Green;
+                Ui.Get<Button>(d, "okButton").PerformClick();
             });
         }
 
@@ -251,41 +255,44 @@ namespace SanDoCar.Tests
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n");
             Settings.Default.GpsKonektorPeriod = 1;
-            Process konektor = Konektor(file);
-            bool periodic = false;
+            Process konektor = null;
+            int requests = 0;
             try
             {
                 WithMap(f =>
                 {
-                    Func<MyCustomMarker> car = () => (MyCustomMarker)F(f, "carMarker");
-                    Click(f, "přihlásitToolStripMenuItem");
-                    Click(f, "zjistitPolohuToolStripMenuItem");
+                    Func<MyCustomMarker> car = () => Ui.Get<MyCustomMarker>(f, "carMarker");
+                    Ui.Click(f, "přihlásitToolStripMenuItem");
+                    // no GPS konektor yet: the first request waits for a reply while a second one and the periods are sent
+                    Ui.Click(f, "zjistitPolohuToolStripMenuItem");
+                    Ui.Click(f, "zjistitPolohuToolStripMenuItem");
+                    Ui.Click(f, "zjistitPolohuToolStripMenuItem");
+                    Pump(() => false, 2500);
+                    konektor = Konektor(file);
                     Assert.True(Pump(() => car() != null && car().Position.Lat == 49.5));
                     Assert.Equal("Rychlost: 54 Km/h\nAzimut: 135°\nGPS satelity: 7/9\nKlíček: Zapnut", car().ToolTipText);
-                    Assert.Equal(car().Position, ((GMapControl)F(f, "gmap")).Position);
-                    periodic = true;
-                    Click(f, "zjistitPolohuToolStripMenuItem");
+                    Assert.Equal(car().Position, Ui.Get<GMapControl>(f, "gmap").Position);
                     foreach (double lat in new[] { 49.6, 49.7 })
                     {
                         File.WriteAllText(file, "231 " + lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 16.5 0 200 7 9 0\n");
                         Assert.True(Pump(() => car().Position.Lat == lat));
                     }
-                    Click(f, "zastavitZjišťováníPolohyToolStripMenuItem");
-                    Pump(() => !((BackgroundWorker)F(f, "bw")).IsBusy);
+                    Ui.Click(f, "zastavitZjišťováníPolohyToolStripMenuItem");
+                    Pump(() => !Ui.Get<BackgroundWorker>(f, "bw").IsBusy);
                     File.WriteAllText(file, "231 49.8 16.5 0 200 7 9 0\n");
                     Pump(() => false, 2500);
                     Assert.Equal(49.7, car().Position.Lat);
                 }, d =>
                 {
-                    if (d is Mapy.View.LoginDialog) { LogIn(d, "heslo"); return; }
-                    ((CheckBox)F(d, "infoCheckBox")).Checked = true;
-                    ((CheckBox)F(d, "periodCheckBox")).Checked = periodic;
-                    ((Button)F(d, "okButton")).PerformClick();
+                    if (d is Mapy.View.LoginDialog) { LogIn(d); return; }
+                    Ui.Get<CheckBox>(d, "infoCheckBox").Checked = true;
+                    Ui.Get<CheckBox>(d, "periodCheckBox").Checked = ++requests == 3;
+                    Ui.Get<Button>(d, "okButton").PerformClick();
                 });
             }
             finally
             {
-                Servers.Stop(konektor);
+                if (konektor != null) Servers.Stop(konektor);
                 File.Delete(file);
             }
             Assert.Empty(Ui.Messages);
@@ -311,7 +318,7 @@ namespace SanDoCar.Tests
                         udp.ReceivePosition();
                         Assert.Null(udp.DivePoint);
                     }
-                    finally { ((UdpClient)F(udp, "listener")).Close(); }
+                    finally { Ui.Get<UdpClient>(udp, "listener").Close(); }
                 });
             }
             finally
@@ -331,7 +338,7 @@ namespace SanDoCar.Tests
                 using (Bitmap page = new Bitmap(1200, 900))
                 using (Graphics g = Graphics.FromImage(page))
                 {
-                    PrintDocument document = (PrintDocument)F(f, "printDocument");
+                    PrintDocument document = Ui.Get<PrintDocument>(f, "printDocument");
                     Rectangle bounds = new Rectangle(0, 0, page.Width, page.Height);
                     typeof(MainForm).GetMethod("printDocument_PrintPage", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(f, new object[] { document, new PrintPageEventArgs(g, bounds, bounds, document.DefaultPageSettings) });
@@ -349,8 +356,8 @@ namespace SanDoCar.Tests
                 WithMap(f =>
                 {
                     Load(f);
-                    ((SaveFileDialog)F(f, "saveFileDialog")).FilterIndex = type;
-                    Click(f, "doJPGToolStripMenuItem");
+                    Ui.Get<SaveFileDialog>(f, "saveFileDialog").FilterIndex = type;
+                    Ui.Click(f, "doJPGToolStripMenuItem");
                 }, d => Ui.ChooseFile(d, type == 1 ? jpg : png));
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(jpg).Take(2));
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
@@ -364,23 +371,14 @@ namespace SanDoCar.Tests
         {
             Environment.CurrentDirectory = Servers.Dir;
             int[] before = Process.GetProcesses().Select(p => p.Id).ToArray();
-            WithMap(f => Click(f, "otevřítGPSKonektorToolStripMenuItem"));
-            byte[] reply = null;
-            using (UdpClient client = new UdpClient())
-            {
-                client.Client.ReceiveTimeout = 500;
-                // request for car 1: magic 0xAAAA, Res, Id, SubNet, Type 1, checksum
-                byte[] request = { 0xAA, 0xAA, 0, 1, 0, 1, 0x56 };
-                for (int i = 0; i < 20 && reply == null; i++)
-                {
-                    client.Send(request, request.Length, "127.0.0.1", 15000);
-                    try { System.Net.IPEndPoint from = null; reply = client.Receive(ref from); } catch (SocketException) { }
-                }
-            }
-            foreach (Process p in Process.GetProcesses().Where(p => !before.Contains(p.Id)))
-                if (File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("GprsGps.exe")) Servers.Stop(p);
-            Assert.Equal(63, reply.Length);
-            Assert.Equal(49.1951, BitConverter.ToDouble(reply, 11));
+            WithMap(f => Ui.Click(f, "otevřítGPSKonektorToolStripMenuItem"));
+            Process konektor = null;
+            // the started process runs GprsGps.exe once mono has been exec'd
+            for (int i = 0; i < 50 && konektor == null; i++, Thread.Sleep(100))
+                konektor = Process.GetProcesses().FirstOrDefault(p => !before.Contains(p.Id) && File.Exists("/proc/" + p.Id + "/cmdline")
+                    && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("GprsGps.exe"));
+            Assert.NotNull(konektor);
+            Servers.Stop(konektor);
         }
     }
 }

@@ -64,10 +64,14 @@ namespace SanDoCar.Tests
             dialog.AcceptButton.PerformClick();
         }
 
-        /// <summary>A private field of a form, e.g. one of its controls.</summary>
+        /// <summary>A private field of a form (or of the form it derives from), e.g. one of its controls.</summary>
         public static T Get<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            for (Type t = owner.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
         }
 
         /// <summary>Clicks a menu item (a private field of the form) as the user would.</summary>

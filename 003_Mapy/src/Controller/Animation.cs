@@ -166,7 +166,7 @@ namespace Mapy.Controller
             // the tooltip lines throw first.
             try
             {
-                timer.Interval = getInterval(i);
+                timer.Interval = DinamicSpeed ? getInterval(i) : timerTick;
                 carMarker.Position = drLatLng[i];
 
                 carMarker.ToolTipText = "Rychlost: " + drPoints[i].SP.ToString() + " Km/h\n";
@@ -284,7 +284,7 @@ namespace Mapy.Controller
         public void ChangeAnimationSpeed(decimal value)
         {
             // Same formula as initializeInterval, but with the new speed. The next tick picks it
-            // up through getInterval.
+            // up.
             int timeBetweenPoints = (int)(getTotalTime(dr).TotalMilliseconds / drLatLng.Count);
             timerTick = (int)(timeBetweenPoints / value);
 
