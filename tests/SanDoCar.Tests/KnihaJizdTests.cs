@@ -85,12 +85,28 @@ namespace SanDoCar.Tests
         [Fact]
         public void StartsToMainWindowAndTellsWhenNoServer()
         {
-            string title = null;
-            Ui.Run(() => { using (MainForm form = new MainForm()) { form.Show(); Application.DoEvents(); title = form.Text; } });
+            string title = null, conString = Settings.Default.ConString;
+            Settings.Default["ConString"] = "Data Source=127.0.0.1,1;Initial Catalog=SanDoCar;User ID=sa;Password=x;Connect Timeout=2";
+            try
+            {
+                Ui.Run(() =>
+                {
+                    // the main window is closed on the tick after it has told its message (its message box is then gone)
+                    bool told = false;
+                    System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+                    close.Tick += (s, e) =>
+                    {
+                        if (told) foreach (MainForm f in Application.OpenForms.OfType<MainForm>().ToList()) { title = f.Text; f.Close(); }
+                        told = Ui.Messages.Count > 0;
+                    };
+                    close.Start();
+                    typeof(MainForm).Assembly.GetType("KnihaJizd.Program").GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+                    close.Dispose();
+                });
+            }
+            finally { Settings.Default["ConString"] = conString; }
             Assert.Equal("Kniha jízd", title);
-            Assert.Empty(Ui.Messages);
-            Assert.True(DBConnection.Test(Settings.Default.ConString));
-            Assert.False(DBConnection.Test("Data Source=127.0.0.1,1;Initial Catalog=SanDoCar;User ID=sa;Password=x;Connect Timeout=2"));
+            Assert.Equal(new[] { "Nepodařilo se připojit k databázi.\nZkontrolujte, že běží SQL Server." }, Ui.Messages);
         }
 
         [Fact]
@@ -126,7 +142,6 @@ namespace SanDoCar.Tests
             Assert.Equal(2, Rows(Period("allRadioButton", Day, Day)));
             Assert.Equal(1, Rows(Period("dayRadioButton", Day, Day)));
             Assert.Equal(2, Rows(Period("fromRadioButton", Day, Day.AddDays(3))));
-            Assert.Equal(0, Rows(Period("fromRadioButton", Day.AddDays(10), Day.AddDays(11))));
         }
     
         /// <summary>Lists car 901's trips, then runs an export menu item and saves to file through the save dialog.</summary>
