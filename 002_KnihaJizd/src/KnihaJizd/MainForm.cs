@@ -62,23 +62,23 @@ namespace KnihaJizd
         private void InitializeComponent()
         {
             this.menuStrip = new MenuStrip();
-            this.knihaMenu = new ToolStripMenuItem("Kniha jízd");
-            this.prihlasitMenuItem = new ToolStripMenuItem("Přihlásit...", null, prihlasitMenuItem_Click);
-            this.odhlasitMenuItem = new ToolStripMenuItem("Odhlásit", null, odhlasitMenuItem_Click);
-            this.zmenitHesloMenuItem = new ToolStripMenuItem("Změnit heslo...", null, zmenitHesloMenuItem_Click);
-            this.konecMenuItem = new ToolStripMenuItem("Konec", null, (s, e) => Close());
-            this.jizdyMenu = new ToolStripMenuItem("Jízdy");
-            this.sestavitMenuItem = new ToolStripMenuItem("Sestavit přehled...", null, sestavitMenuItem_Click);
-            this.importMenuItem = new ToolStripMenuItem("Importovat jízdy...", null, importMenuItem_Click);
-            this.mapaMenuItem = new ToolStripMenuItem("Zobrazit na mapě", null, mapaMenuItem_Click);
-            this.exportMenu = new ToolStripMenuItem("Export");
-            this.textMenuItem = new ToolStripMenuItem("Do CSV/TXT...", null, (s, e) => Export.ExportToText(dataGridView));
-            this.pdfMenuItem = new ToolStripMenuItem("Do PDF...", null, (s, e) => Export.ExportToPDF(dataGridView));
-            this.vozidlaMenu = new ToolStripMenuItem("Vozidla");
-            this.upravitVozidloMenuItem = new ToolStripMenuItem("Upravit vozidlo");
-            this.databazeMenu = new ToolStripMenuItem("Databáze");
-            this.zalohovatMenuItem = new ToolStripMenuItem("Zálohovat databázi...", null, zalohovatMenuItem_Click);
-            this.obnovitMenuItem = new ToolStripMenuItem("Obnovit databázi...", null, obnovitMenuItem_Click);
+            this.knihaMenu = new ToolStripMenuItem();
+            this.prihlasitMenuItem = new ToolStripMenuItem();
+            this.odhlasitMenuItem = new ToolStripMenuItem();
+            this.zmenitHesloMenuItem = new ToolStripMenuItem();
+            this.konecMenuItem = new ToolStripMenuItem();
+            this.jizdyMenu = new ToolStripMenuItem();
+            this.sestavitMenuItem = new ToolStripMenuItem();
+            this.importMenuItem = new ToolStripMenuItem();
+            this.mapaMenuItem = new ToolStripMenuItem();
+            this.exportMenu = new ToolStripMenuItem();
+            this.textMenuItem = new ToolStripMenuItem();
+            this.pdfMenuItem = new ToolStripMenuItem();
+            this.vozidlaMenu = new ToolStripMenuItem();
+            this.upravitVozidloMenuItem = new ToolStripMenuItem();
+            this.databazeMenu = new ToolStripMenuItem();
+            this.zalohovatMenuItem = new ToolStripMenuItem();
+            this.obnovitMenuItem = new ToolStripMenuItem();
             this.dataGridView = new DataGridView();
             this.statusStrip = new StatusStrip();
             this.userStatusLabel = new ToolStripStatusLabel();
@@ -87,15 +87,113 @@ namespace KnihaJizd
             // 
             // menuStrip
             // 
-            this.knihaMenu.DropDownItems.AddRange(new ToolStripItem[] { this.prihlasitMenuItem, this.odhlasitMenuItem, this.zmenitHesloMenuItem, new ToolStripSeparator(), this.konecMenuItem });
-            this.jizdyMenu.DropDownItems.AddRange(new ToolStripItem[] { this.sestavitMenuItem, this.importMenuItem, this.mapaMenuItem });
-            this.exportMenu.DropDownItems.AddRange(new ToolStripItem[] { this.textMenuItem, this.pdfMenuItem });
-            this.vozidlaMenu.DropDownItems.Add(this.upravitVozidloMenuItem);
-            this.upravitVozidloMenuItem.DropDownItems.Add(new ToolStripMenuItem("(žádné)"));
-            this.upravitVozidloMenuItem.DropDownOpening += upravitVozidloMenuItem_DropDownOpening;
-            this.databazeMenu.DropDownItems.AddRange(new ToolStripItem[] { this.zalohovatMenuItem, this.obnovitMenuItem });
-            this.menuStrip.Items.AddRange(new ToolStripItem[] { this.knihaMenu, this.jizdyMenu, this.exportMenu, this.vozidlaMenu, this.databazeMenu });
+            this.menuStrip.Items.AddRange(new ToolStripItem[] {
+            this.knihaMenu,
+            this.jizdyMenu,
+            this.exportMenu,
+            this.vozidlaMenu,
+            this.databazeMenu});
             this.menuStrip.Name = "menuStrip";
+            // 
+            // knihaMenu
+            // 
+            this.knihaMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.prihlasitMenuItem,
+            this.odhlasitMenuItem,
+            this.zmenitHesloMenuItem,
+            new ToolStripSeparator(),
+            this.konecMenuItem});
+            this.knihaMenu.Text = "Kniha jízd";
+            // 
+            // prihlasitMenuItem
+            // 
+            this.prihlasitMenuItem.Text = "Přihlásit...";
+            this.prihlasitMenuItem.Click += new System.EventHandler(this.prihlasitMenuItem_Click);
+            // 
+            // odhlasitMenuItem
+            // 
+            this.odhlasitMenuItem.Text = "Odhlásit";
+            this.odhlasitMenuItem.Click += new System.EventHandler(this.odhlasitMenuItem_Click);
+            // 
+            // zmenitHesloMenuItem
+            // 
+            this.zmenitHesloMenuItem.Text = "Změnit heslo...";
+            this.zmenitHesloMenuItem.Click += new System.EventHandler(this.zmenitHesloMenuItem_Click);
+            // 
+            // konecMenuItem
+            // 
+            this.konecMenuItem.Text = "Konec";
+            this.konecMenuItem.Click += new System.EventHandler(this.konecMenuItem_Click);
+            // 
+            // jizdyMenu
+            // 
+            this.jizdyMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.sestavitMenuItem,
+            this.importMenuItem,
+            this.mapaMenuItem});
+            this.jizdyMenu.Text = "Jízdy";
+            // 
+            // sestavitMenuItem
+            // 
+            this.sestavitMenuItem.Text = "Sestavit přehled...";
+            this.sestavitMenuItem.Click += new System.EventHandler(this.sestavitMenuItem_Click);
+            // 
+            // importMenuItem
+            // 
+            this.importMenuItem.Text = "Importovat jízdy...";
+            this.importMenuItem.Click += new System.EventHandler(this.importMenuItem_Click);
+            // 
+            // mapaMenuItem
+            // 
+            this.mapaMenuItem.Text = "Zobrazit na mapě";
+            this.mapaMenuItem.Click += new System.EventHandler(this.mapaMenuItem_Click);
+            // 
+            // exportMenu
+            // 
+            this.exportMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.textMenuItem,
+            this.pdfMenuItem});
+            this.exportMenu.Text = "Export";
+            // 
+            // textMenuItem
+            // 
+            this.textMenuItem.Text = "Do CSV/TXT...";
+            this.textMenuItem.Click += new System.EventHandler(this.textMenuItem_Click);
+            // 
+            // pdfMenuItem
+            // 
+            this.pdfMenuItem.Text = "Do PDF...";
+            this.pdfMenuItem.Click += new System.EventHandler(this.pdfMenuItem_Click);
+            // 
+            // vozidlaMenu
+            // 
+            this.vozidlaMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.upravitVozidloMenuItem});
+            this.vozidlaMenu.Text = "Vozidla";
+            // 
+            // upravitVozidloMenuItem
+            // 
+            this.upravitVozidloMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
+            new ToolStripMenuItem("(žádné)")});
+            this.upravitVozidloMenuItem.Text = "Upravit vozidlo";
+            this.upravitVozidloMenuItem.DropDownOpening += new System.EventHandler(this.upravitVozidloMenuItem_DropDownOpening);
+            // 
+            // databazeMenu
+            // 
+            this.databazeMenu.DropDownItems.AddRange(new ToolStripItem[] {
+            this.zalohovatMenuItem,
+            this.obnovitMenuItem});
+            this.databazeMenu.Text = "Databáze";
+            // 
+            // zalohovatMenuItem
+            // 
+            this.zalohovatMenuItem.Text = "Zálohovat databázi...";
+            this.zalohovatMenuItem.Click += new System.EventHandler(this.zalohovatMenuItem_Click);
+            // 
+            // obnovitMenuItem
+            // 
+            this.obnovitMenuItem.Text = "Obnovit databázi...";
+            this.obnovitMenuItem.Click += new System.EventHandler(this.obnovitMenuItem_Click);
             // 
             // dataGridView
             // 
@@ -146,6 +244,9 @@ namespace KnihaJizd
             if (!logged) dataGridView.DataSource = null;
         }
 
+        /// <summary>
+        /// Zavola dialog pro prihlaseni uzivatele.
+        /// </summary>
         private void prihlasitMenuItem_Click(object sender, EventArgs e)
         {
             using (LoginDialog dialog = new LoginDialog())
@@ -156,12 +257,26 @@ namespace KnihaJizd
             InitializeVisibleComponent();
         }
 
+        /// <summary>
+        /// Odhlasi uzivatele.
+        /// </summary>
         private void odhlasitMenuItem_Click(object sender, EventArgs e)
         {
             user = new User();
             InitializeVisibleComponent();
         }
 
+        /// <summary>
+        /// Zavre okno a tim ukonci aplikaci.
+        /// </summary>
+        private void konecMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Zavola dialog pro zmenu hesla prihlaseneho uzivatele.
+        /// </summary>
         private void zmenitHesloMenuItem_Click(object sender, EventArgs e)
         {
             using (ChangePasswordDialog dialog = new ChangePasswordDialog(user))
@@ -171,6 +286,9 @@ namespace KnihaJizd
             }
         }
 
+        /// <summary>
+        /// Zavola dialog pro sestaveni prehledu jizd a zobrazi jizdy v mrizce.
+        /// </summary>
         private void sestavitMenuItem_Click(object sender, EventArgs e)
         {
             using (CreateDialog dialog = new CreateDialog(user))
@@ -190,6 +308,9 @@ namespace KnihaJizd
             }
         }
 
+        /// <summary>
+        /// Zavola dialog pro import jizd.
+        /// </summary>
         private void importMenuItem_Click(object sender, EventArgs e)
         {
             using (ImportDialog dialog = new ImportDialog())
@@ -228,6 +349,22 @@ namespace KnihaJizd
         }
 
         /// <summary>
+        /// Exportuje jizdy z mrizky do CSV/TXT souboru.
+        /// </summary>
+        private void textMenuItem_Click(object sender, EventArgs e)
+        {
+            Export.ExportToText(dataGridView);
+        }
+
+        /// <summary>
+        /// Exportuje jizdy z mrizky do PDF souboru.
+        /// </summary>
+        private void pdfMenuItem_Click(object sender, EventArgs e)
+        {
+            Export.ExportToPDF(dataGridView);
+        }
+
+        /// <summary>
         /// Nabidne vozidla uzivatele k uprave
         /// </summary>
         private void upravitVozidloMenuItem_DropDownOpening(object sender, EventArgs e)
@@ -242,7 +379,9 @@ namespace KnihaJizd
                     {
                         int carId = (int)reader[0];
                         string carName = reader[1].ToString();
-                        upravitVozidloMenuItem.DropDownItems.Add(string.Format("{0} ({1})", carName, carId), null, (s, a) => editCar(carId, carName));
+                        ToolStripItem vozidloMenuItem = upravitVozidloMenuItem.DropDownItems.Add(string.Format("{0} ({1})", carName, carId));
+                        vozidloMenuItem.Tag = Tuple.Create(carId, carName);
+                        vozidloMenuItem.Click += new System.EventHandler(this.vozidloMenuItem_Click);
                     }
                 }
             }
@@ -252,15 +391,22 @@ namespace KnihaJizd
             }
         }
 
-        private void editCar(int carId, string carName)
+        /// <summary>
+        /// Zavola dialog pro upravu vozidla, jehoz id a nazev nese polozka menu v Tag.
+        /// </summary>
+        private void vozidloMenuItem_Click(object sender, EventArgs e)
         {
-            using (CreateCarDialog dialog = new CreateCarDialog(carId, carName))
+            Tuple<int, string> car = (Tuple<int, string>)((ToolStripItem)sender).Tag;
+            using (CreateCarDialog dialog = new CreateCarDialog(car.Item1, car.Item2))
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
-                    CarManagement.UpdateCar(carId, dialog.CarName, dialog.Users);
+                    CarManagement.UpdateCar(car.Item1, dialog.CarName, dialog.Users);
             }
         }
 
+        /// <summary>
+        /// Zavola dialog pro ulozeni zalohy databaze a databazi zalohuje.
+        /// </summary>
         private void zalohovatMenuItem_Click(object sender, EventArgs e)
         {
             using (SaveFileDialog dialog = new SaveFileDialog())
@@ -272,6 +418,9 @@ namespace KnihaJizd
             }
         }
 
+        /// <summary>
+        /// Zavola dialog pro vyber zalohy a obnovi z ni databazi.
+        /// </summary>
         private void obnovitMenuItem_Click(object sender, EventArgs e)
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
