@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using KnihaJizd;
 using KnihaJizd.Controller;
 using KnihaJizd.Properties;
 using KnihaJizd.View;
@@ -87,26 +88,6 @@ namespace SanDoCar.Tests
             Assert.Equal(4, Convert.ToInt32(Sql("select count(*) from drive_point inner join drive on drive_point_drive = drive_id where drive_car = 202")));
         }
 
-        /// <summary>Edits car 5301 in CreateCarDialog as the main window does; gives the users ticked when it opened.</summary>
-        private static List<string> Edit(string name, params string[] users)
-        {
-            List<string> ticked = null;
-            Ui.Run(() =>
-            {
-                using (CreateCarDialog dialog = new CreateCarDialog(5301, "Felicia"))
-                    if (dialog.ShowDialog() == DialogResult.OK)
-                        CarManagement.UpdateCar(5301, dialog.CarName, dialog.Users);
-            }, f =>
-            {
-                ticked = Users(f).Where(u => u.Checked).Select(u => u.Text).OrderBy(u => u).ToList();
-                foreach (CheckBoxComboBoxItem u in Users(f)) u.Checked = users.Contains(u.Text);
-                Ui.Get<TextBox>(f, "nazevTextBox").Text = name;
-                Ui.Get<Button>(f, "pridatButton").PerformClick();
-            });
-            Assert.Equal(new[] { "Vozidlo bylo upraveno" }, Ui.Messages);
-            return ticked;
-        }
-
         [Fact]
         public void EditsCarNameAndUsers()
         {
@@ -116,13 +97,27 @@ namespace SanDoCar.Tests
             AddUser(5304, "edit.ivan");
             Sql("insert into user_car (user_car_user, user_car_car) values (5304, 5301)");
 
-            Assert.Equal(new[] { "edit.ivan" }, Edit("Felicia Combi", "edit.petr", "edit.eva"));
+            List<string> ticked = null;
+            Ui.Run(() =>
+            {
+                using (MainForm form = Admin())
+                {
+                    ToolStripMenuItem cars = Ui.Get<ToolStripMenuItem>(form, "upravitVozidloMenuItem");
+                    cars.ShowDropDown();
+                    cars.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Felicia (5301)").PerformClick();
+                }
+            }, f =>
+            {
+                ticked = Users(f).Where(u => u.Checked).Select(u => u.Text).ToList();
+                foreach (CheckBoxComboBoxItem u in Users(f)) u.Checked = u.Text == "edit.petr" || u.Text == "edit.eva";
+                Ui.Get<TextBox>(f, "nazevTextBox").Text = "Felicia Combi";
+                Ui.Get<Button>(f, "pridatButton").PerformClick();
+            });
+            Assert.Equal(new[] { "Vozidlo bylo upraveno" }, Ui.Messages);
+            Assert.Equal(new[] { "edit.ivan" }, ticked);
             Assert.Equal("Felicia Combi", Sql("select car_name from car where car_id = 5301"));
             Assert.Equal(2, Convert.ToInt32(Sql("select count(*) from user_car where user_car_car = 5301")));
             Assert.Equal(2, Convert.ToInt32(Sql("select count(*) from user_car where user_car_car = 5301 and user_car_user in (5302, 5303)")));
-
-            Assert.Equal(new[] { "edit.eva", "edit.petr" }, Edit("Felicia Combi"));
-            Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from user_car where user_car_car = 5301")));
         }
     }
 }

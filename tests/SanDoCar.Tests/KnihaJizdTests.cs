@@ -45,7 +45,7 @@ namespace SanDoCar.Tests
         }
 
         /// <summary>The main window with the admin logged in, the way the login menu leaves it.</summary>
-        private static MainForm Admin(int userId = 1)
+        internal static MainForm Admin(int userId = 1)
         {
             MainForm form = new MainForm();
             form.Show();
