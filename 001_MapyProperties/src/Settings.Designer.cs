@@ -76,18 +76,6 @@ namespace Mapy.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1")]
-        public string MapyIP {
-            get {
-                return ((string)(this["MapyIP"]));
-            }
-            set {
-                this["MapyIP"] = value;
-            }
-        }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("15001")]
         public int MapyPort {
             get {

@@ -7,17 +7,15 @@ using Mapy.Properties;
 namespace Mapy.View
 {
     /// <summary>
-    /// Nastavení spojení s GPS konektorem: adresy, porty a perioda zjišťování polohy. Po potvrzení se uloží.
+    /// Nastavení spojení s GPS konektorem: adresa, porty a perioda zjišťování polohy. Po potvrzení se uloží.
     /// </summary>
     public class UdpSettingDialog : Form
     {
-        private Label label1;
         private Label label2;
         private Label label3;
         private Label label4;
         private Label label5;
         private Label label6;
-        private TextBox mapyIPTextBox;
         private NumericUpDown mapyPortNumericUpDown;
         private TextBox gpsKonektorIPTextBox;
         private NumericUpDown gpsKonektorPortNumericUpDown;
@@ -31,7 +29,6 @@ namespace Mapy.View
         public UdpSettingDialog()
         {
             this.InitializeComponent();
-            this.mapyIPTextBox.Text = Settings.Default.MapyIP;
             this.mapyPortNumericUpDown.Value = Settings.Default.MapyPort;
             this.gpsKonektorIPTextBox.Text = Settings.Default.GpsKonektorIP;
             this.gpsKonektorPortNumericUpDown.Value = Settings.Default.GpsKonektorPort;
@@ -39,7 +36,7 @@ namespace Mapy.View
         }
 
         /// <summary>
-        /// Po potvrzení ověří adresy a uloží nastavení; neplatná adresa okno nezavře.
+        /// Po potvrzení ověří adresu a uloží nastavení; neplatná adresa okno nezavře.
         /// </summary>
         /// <param name="e"></param>
         protected override void OnFormClosing(FormClosingEventArgs e)
@@ -48,13 +45,12 @@ namespace Mapy.View
             if (this.DialogResult != DialogResult.OK) return;
 
             IPAddress ip;
-            if (!IPAddress.TryParse(this.mapyIPTextBox.Text, out ip) || !IPAddress.TryParse(this.gpsKonektorIPTextBox.Text, out ip))
+            if (!IPAddress.TryParse(this.gpsKonektorIPTextBox.Text, out ip))
             {
                 MyMessage.ShowError("Neplatná IP adresa.");
                 e.Cancel = true;
                 return;
             }
-            Settings.Default.MapyIP = this.mapyIPTextBox.Text;
             Settings.Default.MapyPort = (int)this.mapyPortNumericUpDown.Value;
             Settings.Default.GpsKonektorIP = this.gpsKonektorIPTextBox.Text;
             Settings.Default.GpsKonektorPort = (int)this.gpsKonektorPortNumericUpDown.Value;
@@ -64,13 +60,11 @@ namespace Mapy.View
 
         private void InitializeComponent()
         {
-            this.label1 = new Label();
             this.label2 = new Label();
             this.label3 = new Label();
             this.label4 = new Label();
             this.label5 = new Label();
             this.label6 = new Label();
-            this.mapyIPTextBox = new TextBox();
             this.mapyPortNumericUpDown = new NumericUpDown();
             this.gpsKonektorIPTextBox = new TextBox();
             this.gpsKonektorPortNumericUpDown = new NumericUpDown();
@@ -82,52 +76,39 @@ namespace Mapy.View
             ((System.ComponentModel.ISupportInitialize)(this.periodNumericUpDown)).BeginInit();
             this.SuspendLayout();
             // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new Point(12, 15);
-            this.label1.Text = "IP adresa Map:";
-            // 
             // label2
             // 
             this.label2.AutoSize = true;
-            this.label2.Location = new Point(12, 41);
+            this.label2.Location = new Point(12, 15);
             this.label2.Text = "Port Map:";
             // 
             // label3
             // 
             this.label3.AutoSize = true;
-            this.label3.Location = new Point(12, 67);
+            this.label3.Location = new Point(12, 41);
             this.label3.Text = "IP adresa GPS konektoru:";
             // 
             // label4
             // 
             this.label4.AutoSize = true;
-            this.label4.Location = new Point(12, 93);
+            this.label4.Location = new Point(12, 67);
             this.label4.Text = "Port GPS konektoru:";
             // 
             // label5
             // 
             this.label5.AutoSize = true;
-            this.label5.Location = new Point(12, 119);
+            this.label5.Location = new Point(12, 93);
             this.label5.Text = "Perioda zjišťování polohy (s):";
             // 
             // label6
             // 
             this.label6.AutoSize = true;
-            this.label6.Location = new Point(12, 145);
+            this.label6.Location = new Point(12, 119);
             this.label6.Text = "Změna portu Map se projeví po novém spuštění Map.";
-            // 
-            // mapyIPTextBox
-            // 
-            this.mapyIPTextBox.Location = new Point(190, 12);
-            this.mapyIPTextBox.Name = "mapyIPTextBox";
-            this.mapyIPTextBox.Size = new Size(110, 20);
-            this.mapyIPTextBox.TabIndex = 0;
             // 
             // mapyPortNumericUpDown
             // 
-            this.mapyPortNumericUpDown.Location = new Point(190, 38);
+            this.mapyPortNumericUpDown.Location = new Point(190, 12);
             this.mapyPortNumericUpDown.Maximum = 65535;
             this.mapyPortNumericUpDown.Minimum = 1;
             this.mapyPortNumericUpDown.Name = "mapyPortNumericUpDown";
@@ -136,14 +117,14 @@ namespace Mapy.View
             // 
             // gpsKonektorIPTextBox
             // 
-            this.gpsKonektorIPTextBox.Location = new Point(190, 64);
+            this.gpsKonektorIPTextBox.Location = new Point(190, 38);
             this.gpsKonektorIPTextBox.Name = "gpsKonektorIPTextBox";
             this.gpsKonektorIPTextBox.Size = new Size(110, 20);
             this.gpsKonektorIPTextBox.TabIndex = 2;
             // 
             // gpsKonektorPortNumericUpDown
             // 
-            this.gpsKonektorPortNumericUpDown.Location = new Point(190, 90);
+            this.gpsKonektorPortNumericUpDown.Location = new Point(190, 64);
             this.gpsKonektorPortNumericUpDown.Maximum = 65535;
             this.gpsKonektorPortNumericUpDown.Minimum = 1;
             this.gpsKonektorPortNumericUpDown.Name = "gpsKonektorPortNumericUpDown";
@@ -152,7 +133,7 @@ namespace Mapy.View
             // 
             // periodNumericUpDown
             // 
-            this.periodNumericUpDown.Location = new Point(190, 116);
+            this.periodNumericUpDown.Location = new Point(190, 90);
             this.periodNumericUpDown.Maximum = 3600;
             this.periodNumericUpDown.Minimum = 1;
             this.periodNumericUpDown.Name = "periodNumericUpDown";
@@ -162,7 +143,7 @@ namespace Mapy.View
             // okButton
             // 
             this.okButton.DialogResult = DialogResult.OK;
-            this.okButton.Location = new Point(164, 172);
+            this.okButton.Location = new Point(164, 146);
             this.okButton.Name = "okButton";
             this.okButton.Size = new Size(75, 23);
             this.okButton.TabIndex = 5;
@@ -171,7 +152,7 @@ namespace Mapy.View
             // stornoButton
             // 
             this.stornoButton.DialogResult = DialogResult.Cancel;
-            this.stornoButton.Location = new Point(245, 172);
+            this.stornoButton.Location = new Point(245, 146);
             this.stornoButton.Name = "stornoButton";
             this.stornoButton.Size = new Size(75, 23);
             this.stornoButton.TabIndex = 6;
@@ -181,14 +162,12 @@ namespace Mapy.View
             // 
             this.AcceptButton = this.okButton;
             this.CancelButton = this.stornoButton;
-            this.ClientSize = new Size(332, 207);
-            this.Controls.Add(this.label1);
+            this.ClientSize = new Size(332, 181);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label4);
             this.Controls.Add(this.label5);
             this.Controls.Add(this.label6);
-            this.Controls.Add(this.mapyIPTextBox);
             this.Controls.Add(this.mapyPortNumericUpDown);
             this.Controls.Add(this.gpsKonektorIPTextBox);
             this.Controls.Add(this.gpsKonektorPortNumericUpDown);
