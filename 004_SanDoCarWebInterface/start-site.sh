@@ -1,28 +1,18 @@
 #!/bin/bash
 # Spustí web SanDoCar: nginx na http://127.0.0.1:8080/ (konfigurace nginx.conf vedle, pid/logy/dočasné soubory
 # v /tmp/sandocar-nginx) před fastcgi-mono-server4 na 127.0.0.1:9000 se složkou webu src (MONO_IOMAP=all).
-# Ctrl+C nebo konec skriptu zastaví oba (i náhradu SQL Serveru, pokud ji skript spustil).
+# Ctrl+C nebo konec skriptu zastaví oba.
 #
 #   bash 004_SanDoCarWebInterface/start-site.sh          web; náhrada SQL Serveru (.\SQLEXPRESS) už běží vedle
-#   bash 004_SanDoCarWebInterface/start-site.sh --sql    spustí i náhradu SQL Serveru (stubs/SqlServer) s daty
-#                                                        v /tmp/sandocar-data (databáze ze schema.sql)
 #
-# Předem: dotnet build 004_SanDoCarWebInterface/SanDoCarWebInterface.csproj (a při --sql stubs/SqlServer).
+# Předem: dotnet build 004_SanDoCarWebInterface/SanDoCarWebInterface.csproj.
 # Databáze členů (Account/*) App_Data/aspnetdb.sqlite vznikne při prvním startu z App_Data/aspnetdb.sql.
 set -e
 DIR="$(cd "$(dirname "$0")" && pwd)"
-ROOT="$(dirname "$DIR")"
 SITE="$DIR/src"
 PIDS=()
 trap 'kill "${PIDS[@]}" 2>/dev/null; wait' EXIT
 trap 'exit 0' INT TERM
-
-if [ "$1" = "--sql" ]; then
-    mkdir -p /tmp/sandocar-data
-    mono "$ROOT/stubs/SqlServer/bin/Debug/net48/SqlServer.exe" --port 14330 --data /tmp/sandocar-data \
-        --schema "$ROOT/002_KnihaJizd/src/KnihaJizd/Database/schema.sql" &
-    PIDS+=($!)
-fi
 
 [ -f "$SITE/App_Data/aspnetdb.sqlite" ] || sqlite3 "$SITE/App_Data/aspnetdb.sqlite" < "$SITE/App_Data/aspnetdb.sql"
 
