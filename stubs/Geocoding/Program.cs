@@ -100,15 +100,7 @@ namespace Geocoding
                 if (found != null)
                 {
                     w.WriteStartElement("result");
-                    w.WriteElementString("type", "locality");
                     w.WriteElementString("formatted_address", found.Name);
-                    w.WriteStartElement("geometry");
-                    w.WriteStartElement("location");
-                    w.WriteElementString("lat", found.Lat.ToString(CultureInfo.InvariantCulture));
-                    w.WriteElementString("lng", found.Lng.ToString(CultureInfo.InvariantCulture));
-                    w.WriteEndElement();
-                    w.WriteElementString("location_type", "APPROXIMATE");
-                    w.WriteEndElement();
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
