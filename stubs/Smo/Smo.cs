@@ -7,10 +7,10 @@ using Microsoft.SqlServer.Management.Common;
 
 namespace Microsoft.SqlServer.Management.Smo
 {
-    public enum DeviceType { LogicalDevice, Tape, File, Pipe, VirtualDevice, Url }
-    public enum BackupActionType { Database, Files, Log }
-    public enum RestoreActionType { Database, Files, OnlinePage, OnlineFiles, Log }
-    public enum BackupTruncateLogType { TruncateOnly, NoTruncate, Truncate }
+    public enum DeviceType { File }
+    public enum BackupActionType { Database }
+    public enum RestoreActionType { Database }
+    public enum BackupTruncateLogType { Truncate }
 
     public class Server
     {
@@ -42,13 +42,11 @@ namespace Microsoft.SqlServer.Management.Smo
     public class Database
     {
         public string Name { get; set; }
-        public Server Parent { get; set; }
 
         public Database() { }
 
         public Database(Server server, string name)
         {
-            Parent = server;
             Name = name;
         }
     }
