@@ -21,12 +21,13 @@ namespace Microsoft.SqlServer.Management.Common
             using (SqlConnection connection = Open()) { }
         }
 
-        public void ExecuteNonQuery(string sql)
+        public void ExecuteNonQuery(string sql, params SqlParameter[] parameters)
         {
             using (SqlConnection connection = Open())
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
                 command.CommandTimeout = 120;
+                command.Parameters.AddRange(parameters);
                 command.ExecuteNonQuery();
             }
         }

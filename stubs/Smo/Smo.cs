@@ -3,6 +3,7 @@
 // jako příkazy BACKUP DATABASE / RESTORE DATABASE.
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;
 
 namespace Microsoft.SqlServer.Management.Smo
@@ -73,11 +74,14 @@ namespace Microsoft.SqlServer.Management.Smo
             Devices = new List<BackupDeviceItem>();
         }
 
-        protected string Disks()
+        protected string Disks(List<SqlParameter> parameters)
         {
             List<string> disks = new List<string>();
             foreach (BackupDeviceItem device in Devices)
-                disks.Add("DISK = N'" + device.Name.Replace("'", "''") + "'");
+            {
+                disks.Add("DISK = @disk" + parameters.Count);
+                parameters.Add(new SqlParameter("@disk" + parameters.Count, device.Name));
+            }
             return string.Join(", ", disks);
         }
     }
@@ -93,7 +97,8 @@ namespace Microsoft.SqlServer.Management.Smo
 
         public void SqlBackup(Server server)
         {
-            server.ConnectionContext.ExecuteNonQuery("BACKUP DATABASE [" + Database + "] TO " + Disks() + " WITH INIT");
+            List<SqlParameter> parameters = new List<SqlParameter>();
+            server.ConnectionContext.ExecuteNonQuery("BACKUP DATABASE [" + Database + "] TO " + Disks(parameters) + " WITH INIT", parameters.ToArray());
         }
     }
 
@@ -104,7 +109,8 @@ namespace Microsoft.SqlServer.Management.Smo
 
         public void SqlRestore(Server server)
         {
-            server.ConnectionContext.ExecuteNonQuery("RESTORE DATABASE [" + Database + "] FROM " + Disks() + (ReplaceDatabase ? " WITH REPLACE" : ""));
+            List<SqlParameter> parameters = new List<SqlParameter>();
+            server.ConnectionContext.ExecuteNonQuery("RESTORE DATABASE [" + Database + "] FROM " + Disks(parameters) + (ReplaceDatabase ? " WITH REPLACE" : ""), parameters.ToArray());
         }
     }
 }
