@@ -196,7 +196,6 @@ class Session
         public long I64() { P += 8; return BitConverter.ToInt64(B, P - 8); }
         public byte[] Bytes(int n) { var r = new byte[n]; Buffer.BlockCopy(B, P, r, 0, n); P += n; return r; }
         public string Chars(int n) { P += 2 * n; return Encoding.Unicode.GetString(B, P - 2 * n, 2 * n); }
-        public ulong UInt(int n) { ulong v = 0; for (int i = 0; i < n; i++) v |= (ulong)B[P++] << (8 * i); return v; }
         public void SkipAllHeaders() { int total = BitConverter.ToInt32(B, P); if (total >= 4 && total <= B.Length - P) P += total; }
     }
 
@@ -234,7 +233,7 @@ class Session
         int len;
         switch (t)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24:
+            case 0x26: case 0x68: case 0x6D: case 0x6F:
                 r.U8(); len = r.U8();
                 if (len == 0) return DBNull.Value;
                 switch (t)
@@ -242,33 +241,8 @@ class Session
                     case 0x26: return len == 1 ? r.U8() : len == 2 ? (short)r.U16() : len == 4 ? r.I32() : r.I64();
                     case 0x68: return r.U8() != 0;
                     case 0x6D: return len == 4 ? BitConverter.ToSingle(r.Bytes(4), 0) : BitConverter.ToDouble(r.Bytes(8), 0);
-                    case 0x6F: return len == 4 ? epoch1900.AddDays(r.U16()).AddMinutes(r.U16()) : DateTime8(r);
-                    case 0x6E: return len == 4 ? r.I32() / 10000m : Money8(r);
-                    default: return new Guid(r.Bytes(16)).ToString();
+                    default: return len == 4 ? epoch1900.AddDays(r.U16()).AddMinutes(r.U16()) : DateTime8(r);
                 }
-            case 0x6A: case 0x6C: // DECIMALN, NUMERICN
-            {
-                r.U8(); r.U8(); byte scale = r.U8();
-                len = r.U8();
-                if (len == 0) return DBNull.Value;
-                bool neg = r.U8() == 0;
-                var mag = new byte[16];
-                Buffer.BlockCopy(r.Bytes(len - 1), 0, mag, 0, len - 1);
-                if (BitConverter.ToInt32(mag, 12) != 0) throw new Exception("decimal parameter too large");
-                return new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), neg, scale);
-            }
-            case 0x28: case 0x29: case 0x2A: case 0x2B: // DATE, TIME, DATETIME2, DATETIMEOFFSET
-            {
-                int scale = t == 0x28 ? 0 : r.U8();
-                len = r.U8();
-                if (len == 0) return DBNull.Value;
-                int timeLen = t == 0x28 ? 0 : scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                long ticks = (long)r.UInt(timeLen);
-                for (int i = scale; i < 7; i++) ticks *= 10;
-                if (t == 0x29) return new DateTime(1900, 1, 1).AddTicks(ticks);
-                var d = new DateTime(0).AddDays(r.UInt(3)).AddTicks(ticks);
-                return t == 0x2B ? d.AddMinutes((short)r.U16()) : d;
-            }
             case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:
             {
                 int max = r.U16();
@@ -279,15 +253,6 @@ class Session
                 if (b == null) return DBNull.Value;
                 return t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(b) : t == 0xA7 || t == 0xAF ? (object)ansi.GetString(b) : b;
             }
-            case 0x63: case 0x23: case 0x22: // NTEXT, TEXT, IMAGE
-            {
-                r.I32();
-                if (t != 0x22) r.Bytes(5);
-                len = r.I32();
-                if (len < 0) return DBNull.Value;
-                byte[] b = r.Bytes(len);
-                return t == 0x63 ? Encoding.Unicode.GetString(b) : t == 0x23 ? (object)ansi.GetString(b) : b;
-            }
             default: throw new Exception("Parameter type 0x" + t.ToString("X2") + " is not supported by this stand-in.");
         }
     }
@@ -297,7 +262,6 @@ class Session
         int days = r.I32(); long t300 = (uint)r.I32();
         return epoch1900.AddDays(days).AddMilliseconds(Math.Round(t300 * 10 / 3.0));
     }
-    static decimal Money8(Reader r) { long hi = r.I32(); long lo = (uint)r.I32(); return (hi << 32 | lo) / 10000m; }
 
     static byte[] ReadPlp(Reader r)
     {
@@ -402,7 +366,6 @@ class Session
         {
             case DateTime d: return d.ToString(DateFormat, CultureInfo.InvariantCulture);
             case bool b: return b ? 1L : 0L;
-            case decimal m: return (double)m;
             case float f: return (double)f;
             case byte u: return (long)u;
             case short s: return (long)s;
