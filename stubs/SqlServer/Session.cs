@@ -276,9 +276,6 @@ class Session
         var r = new Reader(m);
         r.SkipAllHeaders();
         int req = r.U16();
-        if (req == 5) r.U8(); // isolation level
-        string name = r.More ? r.Chars(r.U8()) : "";
-        string sp = "\"" + name.Replace("\"", "\"\"") + "\"";
         byte[] none = new byte[0];
         switch (req)
         {
@@ -293,15 +290,10 @@ class Session
                 EnvChange(9, none, BitConverter.GetBytes(tranId));
                 tranId = 0;
                 break;
-            case 8: // rollback, whole or to a save point
-                if (name.Length > 0 && tranId != 0)
-                    try { Program.Exec(db, "ROLLBACK TO " + sp); break; } catch (SqliteException) { } // not a save point: the whole transaction
+            case 8: // rollback
                 try { Program.Exec(db, "ROLLBACK"); } catch (SqliteException) { } // SQLite may have ended it already
                 EnvChange(10, none, BitConverter.GetBytes(tranId));
                 tranId = 0;
-                break;
-            case 9: // save
-                Program.Exec(db, "SAVEPOINT " + sp);
                 break;
             default: throw new Exception("Transaction request " + req + " is not supported by this stand-in.");
         }
