@@ -68,7 +68,7 @@ static class Program
             catch (Exception e) { Console.Error.WriteLine("accept: " + e.Message); Thread.Sleep(100); }
     }
 
-    // SQL Server Resolution Protocol: CLNT_UCAST_INST (4) for our instance, or the all-instances requests (2, 3).
+    // SQL Server Resolution Protocol: CLNT_UCAST_INST (4) for our instance.
     static void Browser(UdpClient u)
     {
         while (true)
@@ -79,7 +79,7 @@ static class Program
                 byte[] req = u.Receive(ref from);
                 if (req.Length == 0) continue;
                 string inst = Encoding.ASCII.GetString(req, 1, req.Length - 1).TrimEnd('\0');
-                if (req[0] == 4 ? !inst.Equals("SQLEXPRESS", StringComparison.OrdinalIgnoreCase) : req[0] != 2 && req[0] != 3) continue;
+                if (req[0] != 4 || !inst.Equals("SQLEXPRESS", StringComparison.OrdinalIgnoreCase)) continue;
                 byte[] text = Encoding.ASCII.GetBytes("ServerName;" + Environment.MachineName + ";InstanceName;SQLEXPRESS;IsClustered;No;Version;10.0.1600.22;tcp;" + Port + ";;");
                 var resp = new byte[3 + text.Length];
                 resp[0] = 5; resp[1] = (byte)text.Length; resp[2] = (byte)(text.Length >> 8);
