@@ -167,10 +167,10 @@ static class Program
     static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
     static string Id(string s) => "\"" + s.Replace("\"", "\"\"") + "\"";
 
-    // ---- BACKUP DATABASE x TO DISK = 'f' / RESTORE DATABASE x FROM DISK = 'f' ----
+    // ---- BACKUP DATABASE [x] TO DISK = @f / RESTORE DATABASE [x] FROM DISK = @f ----
 
     static readonly Regex backupRe = new Regex(
-        @"(?:^|[;\s])(BACKUP|RESTORE)\s+DATABASE\s+(?:\[([^\]]+)\]|""([^""]+)""|([\w\-]+))\s+(?:TO|FROM)\s+DISK\s*=\s*(?:N?'((?:[^']|'')*)'|(@\w+))",
+        @"(?:^|[;\s])(BACKUP|RESTORE)\s+DATABASE\s+\[([^\]]+)\]\s+(?:TO|FROM)\s+DISK\s*=\s*@(\w+)",
         RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
     // Returns false if the statement is neither; else does it (throwing on failure).
@@ -178,9 +178,8 @@ static class Program
     {
         var m = backupRe.Match(sql);
         if (!m.Success) return false;
-        string db = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value;
-        string file = m.Groups[5].Success ? m.Groups[5].Value.Replace("''", "'")
-            : pars != null && pars.TryGetValue(m.Groups[6].Value.TrimStart('@').ToLowerInvariant(), out object v) ? Convert.ToString(v) : null;
+        string db = m.Groups[2].Value;
+        string file = pars != null && pars.TryGetValue(m.Groups[3].Value.ToLowerInvariant(), out object v) ? Convert.ToString(v) : null;
         if (string.IsNullOrEmpty(file)) throw new Exception("No backup file given.");
         if (IsSystemDb(db)) throw new Exception("BACKUP/RESTORE of system database '" + db + "' is not supported by this stand-in.");
         file = Path.GetFullPath(file.Replace('\\', '/'));
