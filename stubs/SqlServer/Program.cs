@@ -148,23 +148,28 @@ static class Program
         }
     }
 
-    public static void Exec(SqliteConnection c, string sql)
+    public static void Exec(SqliteConnection c, string sql, params object[] args)
     {
-        using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
+        using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; Bind(cmd, args); cmd.ExecuteNonQuery(); }
     }
 
-    static List<string> Column0(SqliteConnection c, string sql)
+    static List<string> Column0(SqliteConnection c, string sql, params object[] args)
     {
         var l = new List<string>();
         using (var cmd = c.CreateCommand())
         {
             cmd.CommandText = sql;
+            Bind(cmd, args);
             using (var r = cmd.ExecuteReader()) while (r.Read()) l.Add(Convert.ToString(r.GetValue(0)));
         }
         return l;
     }
 
-    static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
+    static void Bind(SqliteCommand cmd, object[] args)
+    {
+        for (int i = 0; i < args.Length; i++) cmd.Parameters.Add(new SqliteParameter("@p" + i, args[i]));
+    }
+
     static string Id(string s) => "\"" + s.Replace("\"", "\"\"") + "\"";
 
     // ---- BACKUP DATABASE [x] TO DISK = @f / RESTORE DATABASE [x] FROM DISK = @f ----
@@ -190,7 +195,7 @@ static class Program
             {
                 if (!File.Exists(path)) throw new Exception("Database '" + db + "' does not exist. BACKUP DATABASE is terminating abnormally.");
                 if (File.Exists(file)) File.Delete(file);
-                using (var c = OpenFile(path)) Exec(c, "VACUUM INTO " + Lit(file));
+                using (var c = OpenFile(path)) Exec(c, "VACUUM INTO @p0", file);
             }
             else
             {
@@ -198,7 +203,7 @@ static class Program
                 if (!File.Exists(path)) { File.Copy(file, path); return true; }
                 using (var c = OpenFile(path))
                 {
-                    Exec(c, "ATTACH DATABASE " + Lit(file) + " AS bak");
+                    Exec(c, "ATTACH DATABASE @p0 AS bak", file);
                     try
                     {
                         const string tables = ".sqlite_master WHERE type='table' AND (name NOT LIKE 'sqlite%' OR name='sqlite_sequence')";
@@ -210,8 +215,8 @@ static class Program
                             {
                                 Exec(c, "DELETE FROM main." + Id(t));
                                 if (!src.Contains(t)) continue;
-                                var have = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'bak')");
-                                var cols = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'main')").FindAll(have.Contains).ConvertAll(Id);
+                                var have = Column0(c, "SELECT name FROM pragma_table_info(@p0, 'bak')", t);
+                                var cols = Column0(c, "SELECT name FROM pragma_table_info(@p0, 'main')", t).FindAll(have.Contains).ConvertAll(Id);
                                 if (cols.Count == 0) continue;
                                 string list = string.Join(",", cols);
                                 Exec(c, "INSERT INTO main." + Id(t) + " (" + list + ") SELECT " + list + " FROM bak." + Id(t));
