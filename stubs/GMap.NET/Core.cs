@@ -80,13 +80,6 @@ namespace GMap.NET
             this.changed();
         }
 
-        protected override void SetItem(int index, T item)
-        {
-            base.SetItem(index, item);
-            if (this.added != null) this.added(item);
-            this.changed();
-        }
-
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
