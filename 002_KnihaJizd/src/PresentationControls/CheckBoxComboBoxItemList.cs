@@ -7,12 +7,6 @@ namespace PresentationControls
 	/// </summary>
 	public class CheckBoxComboBoxItemList : List<CheckBoxComboBoxItem>
 	{
-		private CheckBoxComboBox _CheckBoxComboBox = null;
-
-		public CheckBoxComboBoxItemList(CheckBoxComboBox owner) : base()
-		{
-			_CheckBoxComboBox = owner;
-		}
 	}
 	#endregion
 }

@@ -19,7 +19,7 @@ namespace PresentationControls
 			DoubleBuffered = true;
 
 			_CheckBoxComboBox = owner;
-			_Items = new CheckBoxComboBoxItemList(_CheckBoxComboBox);
+			_Items = new CheckBoxComboBoxItemList();
 			this.BackColor = SystemColors.Window;
 			this.AutoScroll = true;
 			this.ResizeRedraw = true;
@@ -73,7 +73,7 @@ namespace PresentationControls
 				}
 			}
 			bool isDDLWithNullDataSource = _CheckBoxComboBox.DropDownStyle == ComboBoxStyle.DropDownList && _CheckBoxComboBox.DataSource == null && this.DesignMode == false ;
-			CheckBoxComboBoxItemList toAdd = new CheckBoxComboBoxItemList(_CheckBoxComboBox);
+			CheckBoxComboBoxItemList toAdd = new CheckBoxComboBoxItemList();
 			for (int i = 0; i <= _CheckBoxComboBox.Items.Count - 1; i++)
 			{
 				Object o = _CheckBoxComboBox.Items[i];

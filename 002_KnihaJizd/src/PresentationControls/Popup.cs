@@ -30,11 +30,6 @@ namespace PresentationControls
 			Size = content.Size;
 		}
 
-		public Control Content
-		{
-			get { return _Content; }
-		}
-
 		/// <summary>
 		/// Shows the popup under the control, as wide as it.
 		/// </summary>
