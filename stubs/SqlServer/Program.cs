@@ -68,7 +68,7 @@ static class Program
             catch (Exception e) { Console.Error.WriteLine("accept: " + e.Message); Thread.Sleep(100); }
     }
 
-    // SQL Server Resolution Protocol: CLNT_UCAST_INST (4) for our instance, or the all-instances requests (2, 3).
+    // SQL Server Resolution Protocol: CLNT_UCAST_INST (4) for our instance.
     static void Browser(UdpClient u)
     {
         while (true)
@@ -79,7 +79,7 @@ static class Program
                 byte[] req = u.Receive(ref from);
                 if (req.Length == 0) continue;
                 string inst = Encoding.ASCII.GetString(req, 1, req.Length - 1).TrimEnd('\0');
-                if (req[0] == 4 ? !inst.Equals("SQLEXPRESS", StringComparison.OrdinalIgnoreCase) : req[0] != 2 && req[0] != 3) continue;
+                if (req[0] != 4 || !inst.Equals("SQLEXPRESS", StringComparison.OrdinalIgnoreCase)) continue;
                 byte[] text = Encoding.ASCII.GetBytes("ServerName;" + Environment.MachineName + ";InstanceName;SQLEXPRESS;IsClustered;No;Version;10.0.1600.22;tcp;" + Port + ";;");
                 var resp = new byte[3 + text.Length];
                 resp[0] = 5; resp[1] = (byte)text.Length; resp[2] = (byte)(text.Length >> 8);
@@ -148,29 +148,34 @@ static class Program
         }
     }
 
-    public static void Exec(SqliteConnection c, string sql)
+    public static void Exec(SqliteConnection c, string sql, params object[] args)
     {
-        using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
+        using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; Bind(cmd, args); cmd.ExecuteNonQuery(); }
     }
 
-    static List<string> Column0(SqliteConnection c, string sql)
+    static List<string> Column0(SqliteConnection c, string sql, params object[] args)
     {
         var l = new List<string>();
         using (var cmd = c.CreateCommand())
         {
             cmd.CommandText = sql;
+            Bind(cmd, args);
             using (var r = cmd.ExecuteReader()) while (r.Read()) l.Add(Convert.ToString(r.GetValue(0)));
         }
         return l;
     }
 
-    static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
+    static void Bind(SqliteCommand cmd, object[] args)
+    {
+        for (int i = 0; i < args.Length; i++) cmd.Parameters.Add(new SqliteParameter("@p" + i, args[i]));
+    }
+
     static string Id(string s) => "\"" + s.Replace("\"", "\"\"") + "\"";
 
-    // ---- BACKUP DATABASE x TO DISK = 'f' / RESTORE DATABASE x FROM DISK = 'f' ----
+    // ---- BACKUP DATABASE [x] TO DISK = @f / RESTORE DATABASE [x] FROM DISK = @f ----
 
     static readonly Regex backupRe = new Regex(
-        @"(?:^|[;\s])(BACKUP|RESTORE)\s+DATABASE\s+(?:\[([^\]]+)\]|""([^""]+)""|([\w\-]+))\s+(?:TO|FROM)\s+DISK\s*=\s*(?:N?'((?:[^']|'')*)'|(@\w+))",
+        @"(?:^|[;\s])(BACKUP|RESTORE)\s+DATABASE\s+\[([^\]]+)\]\s+(?:TO|FROM)\s+DISK\s*=\s*@(\w+)",
         RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
     // Returns false if the statement is neither; else does it (throwing on failure).
@@ -178,9 +183,8 @@ static class Program
     {
         var m = backupRe.Match(sql);
         if (!m.Success) return false;
-        string db = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value;
-        string file = m.Groups[5].Success ? m.Groups[5].Value.Replace("''", "'")
-            : pars != null && pars.TryGetValue(m.Groups[6].Value.TrimStart('@').ToLowerInvariant(), out object v) ? Convert.ToString(v) : null;
+        string db = m.Groups[2].Value;
+        string file = pars != null && pars.TryGetValue(m.Groups[3].Value.ToLowerInvariant(), out object v) ? Convert.ToString(v) : null;
         if (string.IsNullOrEmpty(file)) throw new Exception("No backup file given.");
         if (IsSystemDb(db)) throw new Exception("BACKUP/RESTORE of system database '" + db + "' is not supported by this stand-in.");
         file = Path.GetFullPath(file.Replace('\\', '/'));
@@ -191,7 +195,7 @@ static class Program
             {
                 if (!File.Exists(path)) throw new Exception("Database '" + db + "' does not exist. BACKUP DATABASE is terminating abnormally.");
                 if (File.Exists(file)) File.Delete(file);
-                using (var c = OpenFile(path)) Exec(c, "VACUUM INTO " + Lit(file));
+                using (var c = OpenFile(path)) Exec(c, "VACUUM INTO @p0", file);
             }
             else
             {
@@ -199,7 +203,7 @@ static class Program
                 if (!File.Exists(path)) { File.Copy(file, path); return true; }
                 using (var c = OpenFile(path))
                 {
-                    Exec(c, "ATTACH DATABASE " + Lit(file) + " AS bak");
+                    Exec(c, "ATTACH DATABASE @p0 AS bak", file);
                     try
                     {
                         const string tables = ".sqlite_master WHERE type='table' AND (name NOT LIKE 'sqlite%' OR name='sqlite_sequence')";
@@ -211,8 +215,8 @@ static class Program
                             {
                                 Exec(c, "DELETE FROM main." + Id(t));
                                 if (!src.Contains(t)) continue;
-                                var have = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'bak')");
-                                var cols = Column0(c, "SELECT name FROM pragma_table_info(" + Lit(t) + ", 'main')").FindAll(have.Contains).ConvertAll(Id);
+                                var have = Column0(c, "SELECT name FROM pragma_table_info(@p0, 'bak')", t);
+                                var cols = Column0(c, "SELECT name FROM pragma_table_info(@p0, 'main')", t).FindAll(have.Contains).ConvertAll(Id);
                                 if (cols.Count == 0) continue;
                                 string list = string.Join(",", cols);
                                 Exec(c, "INSERT INTO main." + Id(t) + " (" + list + ") SELECT " + list + " FROM bak." + Id(t));
