@@ -210,7 +210,7 @@ namespace SanDoCar.Tests
             Assert.EndsWith("/Account/ChangePasswordSuccess.aspx", b.Url);
             Assert.Contains("Heslo bylo úspěšně změněno.", b.Page);
 
-            // without ReturnUrl the login continues to the site's start page
+            // without ReturnUrl the login continues to ~/ (Index.aspx), which sends one not logged in there to Login.aspx
             b = new Browser();
             b.Get("/Account/Login.aspx");
             b.Post(null, "LoginUser$UserName", name, "LoginUser$Password", "heslo456", "LoginUser$LoginButton", "Přihlásit");
