@@ -6,6 +6,8 @@ namespace Microsoft.SqlServer.Management.Common
 {
     public class ServerConnection
     {
+        private SqlConnection connection;
+
         public string ServerInstance { get; private set; }
 
         public ServerConnection(string serverInstance)
@@ -14,11 +16,20 @@ namespace Microsoft.SqlServer.Management.Common
         }
 
         /// <summary>
-        /// Ověří, že server odpovídá; jinak vyhodí výjimku.
+        /// Připojí se k serveru (spojení zůstane otevřené do Disconnect); když server neodpovídá, vyhodí výjimku.
         /// </summary>
         public void Connect()
         {
-            using (SqlConnection connection = Open()) { }
+            connection = Open();
+        }
+
+        /// <summary>
+        /// Zavře spojení otevřené v Connect.
+        /// </summary>
+        public void Disconnect()
+        {
+            if (connection != null) connection.Close();
+            connection = null;
         }
 
         public void ExecuteNonQuery(string sql, params SqlParameter[] parameters)

@@ -169,7 +169,7 @@ namespace SanDoCar.Tests
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(3, lines.Length);
             Assert.Equal("Začátek;Konec;Odkud;Kam;Vzdálenost (km);Doba jízdy;Průměrná rychlost (km/h)", lines[0]);
-            Assert.Contains(string.Format("Hradec Králové;{0:0.00};00:30:00;{1:0.00};", 12.5, 25.0), lines[1]);
+            Assert.EndsWith(string.Format("Hradec Králové;{0:0.00};00:30:00;{1:0.00}", 12.5, 25.0), lines[1]);
 
             Export("textMenuItem", file, empty: true);
             Assert.Equal(new[] { "Nebyly nalezeny žádné jízdy pro export." }, Ui.Messages);

@@ -46,6 +46,7 @@ namespace KnihaJizd.Controller
             {
                 MyMessage.ShowError("Databázi se nepodařilo zálohovat.\n" + e.Message);
             }
+            this.server.ConnectionContext.Disconnect();
         }
 
         private bool checkServerConnection()
@@ -90,6 +91,7 @@ namespace KnihaJizd.Controller
             {
                 MyMessage.ShowError("Databázi nelze obnovit.\n" + e.Message);
             }
+            this.server.ConnectionContext.Disconnect();
         }
 
     }

@@ -65,7 +65,7 @@ namespace KnihaJizd.Controller
                         else
                             line = line + row.Cells[i].Value.ToString() + ";";
                     }
-                    lines.Add(line);
+                    lines.Add(line.Remove(line.Length - 1));
                     line = "";
                 }
             }

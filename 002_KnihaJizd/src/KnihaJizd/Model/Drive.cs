@@ -106,7 +106,7 @@ namespace KnihaJizd.Model {
         /// <summary>
         /// Sums the legs between consecutive points in list order, so the list must be in time
         /// order. Fewer than two points gives 0 km. Call this after UpdateEnd, because the average
-        /// speed divides by DriveTime.
+        /// speed divides by DriveTime; a drive of no duration gets the average speed 0.
         /// </summary>
         public void UpdateKm(List<DrivePoint> drivePointList) {
             double lat1, lat2, lon1, lon2;
@@ -119,7 +119,7 @@ namespace KnihaJizd.Model {
                 result += distanceGPS(lat1, lon1, lat2, lon2);
             }
             DriveKm = result;
-            DriveAvgSpeed = DriveKm / DriveTime.TotalHours;
+            DriveAvgSpeed = DriveTime.TotalHours > 0 ? DriveKm / DriveTime.TotalHours : 0;
         }
 
         private double distanceGPS(double lat1, double lon1, double lat2, double lon2) {

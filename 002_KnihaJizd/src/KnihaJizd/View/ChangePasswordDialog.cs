@@ -247,7 +247,7 @@ namespace KnihaJizd.View
                     {
                         errorLabel.Text = "Chyba při připojení k databázi";
                         MyMessage.ShowError("Chyba při připojení k databázi.\n" + e.Message);
-                        ret = true;
+                        ret = false;
                     }
                 }
                 else
