@@ -9,4 +9,5 @@
         <asp:TextBox ID="fromTextBox" runat="server" /> do: <asp:TextBox ID="toTextBox" runat="server" /></p>
     <p>Datum zadejte ve tvaru d. m. rrrr (např. 1. 5. 2024).</p>
     <p><asp:Button ID="sestavitButton" runat="server" Text="Sestavit" OnClick="sestavitButton_Click" /></p>
+    <p><asp:Label ID="checkLabel" runat="server" ForeColor="Red" /></p>
 </asp:Content>

@@ -32,7 +32,7 @@ namespace SanDoCarWebInterface
         {//metoda na naplnění listu
             foreach (KeyValuePair<int, string> item in list)
             {
-                carDropDownList.Items.Add(string.Format("{0} ({1})", item.Value, item.Key));
+                if (!IsPostBack) carDropDownList.Items.Add(string.Format("{0} ({1})", item.Value, item.Key));
                 pomList.Add(item.Key);
             }
         }
@@ -44,15 +44,29 @@ namespace SanDoCarWebInterface
             start = null;
             end = null;
 
-            if (dayRadioButton.Checked)
+            try
             {
-                start = DateTime.Parse(dayTextBox.Text);
+                if (dayRadioButton.Checked)
+                {
+                    start = DateTime.Parse(dayTextBox.Text);
+                }
+
+                if (fromRadioButton.Checked)
+                {
+                    start = DateTime.Parse(fromTextBox.Text);
+                    end = DateTime.Parse(toTextBox.Text);
+                }
+            }
+            catch (FormatException)
+            {
+                checkLabel.Text = "Datum není zadáno ve tvaru d. m. rrrr!";
+                return;
             }
 
-            if (fromRadioButton.Checked)
+            if (carDropDownList.SelectedIndex < 0)
             {
-                start = DateTime.Parse(fromTextBox.Text);
-                end = DateTime.Parse(toTextBox.Text);
+                checkLabel.Text = "Nemáte přiřazeno žádné vozidlo!";
+                return;
             }
 
             Controller.SqlData.RefreshDatabase(start, end, pomList[carDropDownList.SelectedIndex]);

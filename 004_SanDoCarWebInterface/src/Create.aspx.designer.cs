@@ -8,5 +8,6 @@ namespace SanDoCarWebInterface
         protected global::System.Web.UI.WebControls.RadioButton fromRadioButton;
         protected global::System.Web.UI.WebControls.TextBox fromTextBox;
         protected global::System.Web.UI.WebControls.TextBox toTextBox;
+        protected global::System.Web.UI.WebControls.Label checkLabel;
     }
 }

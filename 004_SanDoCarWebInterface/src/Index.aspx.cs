@@ -33,7 +33,7 @@ namespace SanDoCarWebInterface
 
             if (Request.QueryString["action"] == "pdf")
             {//stažení souboru
-                string path = Server.MapPath("Export");
+                string path = Directory.CreateDirectory(Server.MapPath("Export/" + Guid.NewGuid())).FullName;
                 Controller.Export.ExportToPDF(path, headingLabel.Text, dataGridView);
 
                 FileStream fs = new FileStream(path + @"/File.pdf", FileMode.Open, FileAccess.Read);
@@ -41,6 +41,7 @@ namespace SanDoCarWebInterface
                 byte[] bytes = new byte[n];
                 fs.Read(bytes, 0, (int)fs.Length);
                 fs.Close();
+                Directory.Delete(path, true);
 
                 Response.ContentType = "application/pdf";
                 Response.AddHeader("content-disposition", "attachment; filename=Doc1.pdf");
@@ -51,7 +52,7 @@ namespace SanDoCarWebInterface
 
             if (Request.QueryString["action"] == "csv" || Request.QueryString["action"] == "txt")
             {
-                string path = Server.MapPath("Export");
+                string path = Directory.CreateDirectory(Server.MapPath("Export/" + Guid.NewGuid())).FullName;
                 string fileType = Request.QueryString["action"];
 
                 Controller.Export.ExportToText(path, headingLabel.Text, fileType, dataGridView);
@@ -61,6 +62,7 @@ namespace SanDoCarWebInterface
                 byte[] bytes = new byte[n];
                 fs.Read(bytes, 0, (int)fs.Length);
                 fs.Close();
+                Directory.Delete(path, true);
 
                 Response.ContentType = "application/csv";
                 Response.AddHeader("content-disposition", "attachment; filename=Doc1." + fileType);

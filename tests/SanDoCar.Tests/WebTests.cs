@@ -125,9 +125,19 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W1_AdminLogsInToTheCarChoice()
+        public void W1_AdminLogsInToTheCarChoice_AlsoManyAtOnce()
         {
             Assert.EndsWith("/Create.aspx", Admin().Url);
+            // logins at the same time, each request with its own connection to the database
+            string[] urls = new string[24];
+            Thread[] threads = Enumerable.Range(0, 8).Select(t => new Thread(() =>
+            {
+                for (int i = t; i < urls.Length; i += 8)
+                    try { urls[i] = Admin().Url; } catch (Exception e) { urls[i] = e.Message; }
+            })).ToArray();
+            foreach (Thread t in threads) t.Start();
+            foreach (Thread t in threads) t.Join();
+            Assert.All(urls, u => Assert.EndsWith("/Create.aspx", u));
         }
 
         [Fact]
@@ -157,6 +167,19 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
+        public void W2_WrongDateIsTold_AFailedQueryLeavesTheDatabaseUsable()
+        {
+            Browser b = Admin();
+            b.Post(null, "carDropDownList", "Ford Transit (904)", "period", "dayRadioButton", "dayTextBox", "32. 5. 2024", "sestavitButton", "Sestavit");
+            Assert.EndsWith("/Create.aspx", b.Url);
+            Assert.Contains("Datum není zadáno ve tvaru d. m. rrrr!</span>", b.Page);
+            // a year SQL Server cannot store makes the query fail; the logins after it still reach the database
+            Assert.ThrowsAny<Exception>(() => b.Post(null, "carDropDownList", "Ford Transit (904)", "period", "dayRadioButton", "dayTextBox", "1. 1. 1000", "sestavitButton", "Sestavit"));
+            for (int i = 0; i < 8; i++)
+                Assert.EndsWith("/Create.aspx", Admin().Url);
+        }
+
+        [Fact]
         public void W3_TripListDownloadsAsCsvAndPdf()
         {
             Browser b = Admin();
@@ -164,7 +187,7 @@ namespace SanDoCar.Tests
             string[] csv = Encoding.UTF8.GetString(b.Download("/Index.aspx?action=csv")).TrimStart('\uFEFF').Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
             Assert.Equal("Výpis jízd pro vozidlo č. 904", csv[0]);
             Assert.Equal("Začátek;Konec;Odkud;Kam;Vzdálenost (km);Doba jízdy;Průměrná rychlost (km/h)", csv[1]);
-            Assert.Equal(3, csv.Count(l => l.Contains(";Pardubice;Hradec Králové;24,5;01:12:00;20,4;")));
+            Assert.Equal(3, csv.Count(l => l.EndsWith(";Pardubice;Hradec Králové;24,5;01:12:00;20,4")));
             for (int i = 0; i < 2; i++) // the second one too: the first file has to be closed
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(b.Download("/Index.aspx?action=pdf"), 0, 4));
         }

@@ -3,7 +3,8 @@ using System.Data.SqlClient;
 namespace SanDoCarWebInterface.Controller
 {
     public class DBConnection//třída pro práci s databázi
-    { // Singleton
+    { // Singleton pro každé vlákno: souběžné požadavky nesdílí jedno spojení
+        [System.ThreadStatic]
         private static DBConnection instance;
         private SqlConnection sqlConnection;
   

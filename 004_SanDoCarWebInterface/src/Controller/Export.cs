@@ -65,7 +65,7 @@ namespace SanDoCarWebInterface.Controller
                 for (int i = 0; i < dataGridView.Columns.Count; i++)
                     writeLine += gridViewRow.Cells[i].Text.ToString() + ";";
 
-                exportLines.Add(writeLine);
+                exportLines.Add(writeLine.Remove(writeLine.Length - 1));
                 writeLine = "";
             }
 
@@ -75,7 +75,7 @@ namespace SanDoCarWebInterface.Controller
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
     }

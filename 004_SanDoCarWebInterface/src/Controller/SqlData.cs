@@ -51,8 +51,14 @@ namespace SanDoCarWebInterface.Controller
                 adapter.SelectCommand.Parameters.AddWithValue("@dateFrom", dateStart.Value.Date);
                 adapter.SelectCommand.Parameters.AddWithValue("@dateTo", (dateEnd ?? dateStart).Value.Date.AddDays(1));
             }
-            adapter.Fill(Database);
-            connection.Disconnect();
+            try
+            {
+                adapter.Fill(Database);
+            }
+            finally
+            {
+                connection.Disconnect();
+            }
         }
 
         public User GetUser(string login, string password)
