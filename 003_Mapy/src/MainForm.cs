@@ -183,6 +183,7 @@ namespace Mapy
             // is on the overlay at a time; the new marker always starts from the unrotated
             // resource image.
             this.overlay.Markers.Remove(this.carMarker);
+            if (this.carMarker != null) this.carMarker.B.Dispose();
             this.carMarker = new MyCustomMarker(new PointLatLng(drivePoint.LT, drivePoint.LD), Resources.car_21x11_yellow);
 
             if (this.actalPositionInfo)
@@ -201,7 +202,9 @@ namespace Mapy
 
             // The heading is shifted by 270 degrees before rotation. For a heading of 90 the image
             // turns by -180; for 0 it turns by -270.
-            this.carMarker.B = this.rotateImg(this.carMarker.B, drivePoint.HD - 270);
+            Bitmap source = this.carMarker.B;
+            this.carMarker.B = this.rotateImg(source, drivePoint.HD - 270);
+            source.Dispose();
             this.overlay.Markers.Add(this.carMarker);
             this.gmap.Position = this.carMarker.Position;
             this.gmap.MinZoom = 1;
@@ -246,6 +249,7 @@ namespace Mapy
                 // near the car only while the source image stays small.
                 g.DrawImage(buffer, new Point(10, 10));
             }
+            if (buffer != b) buffer.Dispose();
             return final;
         }
 
@@ -278,6 +282,8 @@ namespace Mapy
         {
             this.spustitAnimaciToolStripMenuItem.Enabled = true;
             this.pozastavitAnimaciToolStripMenuItem.Enabled = false;
+            this.pozastavitAnimaciToolStripMenuItem.Text = "Pozastavit";
+            this.pozastavitAnimaciToolStripMenuItem.Tag = "0";
             this.zastavitToolStripMenuItem.Enabled = true;
         }
 
@@ -361,6 +367,7 @@ namespace Mapy
             catch (Exception e)
             {
                 Debug.WriteLine(e.Message);
+                MyMessage.ShowError("Trasu se nepodařilo zobrazit.\n" + e.Message);
             }
         }
 
@@ -412,8 +419,8 @@ namespace Mapy
                 iterator++;
             }
 
-            // The overlay is added again because clearing a route removes it from the map.
-            this.gmap.Overlays.Add(this.overlay);
+            // The overlay is added again when clearing a route has removed it from the map.
+            if (!this.gmap.Overlays.Contains(this.overlay)) this.gmap.Overlays.Add(this.overlay);
             this.gmap.MinZoom = 1;
             this.gmap.MaxZoom = 19;
             // The zoom is fitted to the last route drawn, then set to a fixed level of 12.
@@ -514,11 +521,13 @@ namespace Mapy
                 fileName = this.saveFileDialog.FileName;
                 // The export is a snapshot of the map control at its current on-screen size,
                 // including markers and routes.
-                Bitmap bmp = new Bitmap(this.gmap.Width, this.gmap.Height);
-                this.gmap.DrawToBitmap(bmp, this.gmap.ClientRectangle);
-                // FilterIndex is 1-based: 1 is the JPG entry of the filter, any other value saves
-                // PNG.
-                if (this.saveFileDialog.FilterIndex == 1) bmp.Save(fileName, ImageFormat.Jpeg); else bmp.Save(fileName, ImageFormat.Png);
+                using (Bitmap bmp = new Bitmap(this.gmap.Width, this.gmap.Height))
+                {
+                    this.gmap.DrawToBitmap(bmp, this.gmap.ClientRectangle);
+                    // FilterIndex is 1-based: 1 is the JPG entry of the filter, any other value saves
+                    // PNG.
+                    if (this.saveFileDialog.FilterIndex == 1) bmp.Save(fileName, ImageFormat.Jpeg); else bmp.Save(fileName, ImageFormat.Png);
+                }
 
             }
         }
@@ -534,8 +543,9 @@ namespace Mapy
             // The animation is built on first start and kept, so stop and start again reuse it.
             // reloadMap resets it to null for a new route.
             if (this.animation == null) this.InitializeAnimation();
-            // The car marker is added on every start, and the stop handler removes it.
-            this.overlay.Markers.Add(this.carMarker);
+            // The car marker is added on start unless a ride that ended by itself left it there;
+            // the stop handler removes it.
+            if (!this.overlay.Markers.Contains(this.carMarker)) this.overlay.Markers.Add(this.carMarker);
             this.animation.Run();
 
             this.spustitAnimaciToolStripMenuItem.Enabled = false;

@@ -59,7 +59,7 @@ namespace GMap.NET
     }
 
     /// <summary>
-    /// Seznam, který po každé změně zavolá changed; přidání prvku, který už v seznamu je, nic nedělá.
+    /// Seznam, který po každé změně zavolá changed.
     /// </summary>
     public class ObservableList<T> : Collection<T>
     {
@@ -74,7 +74,6 @@ namespace GMap.NET
 
         protected override void InsertItem(int index, T item)
         {
-            if (this.Contains(item)) return;
             base.InsertItem(index, item);
             if (this.added != null) this.added(item);
             this.changed();

@@ -38,9 +38,11 @@ namespace GprsGps
                     Console.WriteLine("Neplatná žádost od " + sender);
                     continue;
                 }
-                byte[] reply = Answer(request[3], positions);
+                // číslo vozidla: SubNet horní bajt, Id spodní bajt
+                int id = request[3] + 256 * request[4];
+                byte[] reply = Answer(id, positions);
                 server.Send(reply, reply.Length, sender);
-                Console.WriteLine("Poloha vozidla " + request[3] + " odeslána na " + sender);
+                Console.WriteLine("Poloha vozidla " + id + " odeslána na " + sender);
             }
         }
 

@@ -228,6 +228,27 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
+        public void M4_OneSecondDriveWithDynamicSpeedRunsToItsLastPoint()
+        {
+            // at speed 200 the base tick is 1 ms, and the interval of the fastest point comes out under 1 ms
+            DateTime start = new DateTime(2026, 12, 2, 8, 0, 0);
+            KnihaJizdTests.Sql("insert into drive values (2313, 231, @p0, @p1, 'Boskovice', 'Boskovice', 0.1, '00:00:01', 360, 0)", start, start.AddSeconds(1));
+            for (int i = 0; i < 5; i++)
+                KnihaJizdTests.Sql("insert into drive_point values (@p0, 2313, 231, @p1, 0, @p2, @p3, @p4, 90, 7, 9, 0, 0, 12, 128, 0)",
+                    23130 + i, start, 49.2 + 0.01 * i, 16.2 + 0.01 * i, i == 4 ? 59 : 30);
+            Settings.Default.DynamicSpeed = true;
+            Settings.Default.AnimationAgain = false;
+            Settings.Default.AnimationSpeed = 200;
+            WithMap(f =>
+            {
+                typeof(MainForm).GetMethod("pipeServer_PipeMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { "231;2026-12-02T08:00:00" });
+                Ui.Click(f, "spustitAnimaciToolStripMenuItem");
+                Assert.True(Pump(() => Ui.Get<ToolStripItem>(f, "spustitAnimaciToolStripMenuItem").Enabled));
+                Assert.Equal(new PointLatLng(49.2 + 0.01 * 4, 16.2 + 0.01 * 4), Ui.Get<MyCustomMarker>(f, "carMarker").Position);
+            });
+        }
+
+        [Fact]
         public void M5_RouteSettingsChangeWidthAndColourOfEveryTrip()
         {
             Settings.Default.RouteWidth = 4;
@@ -299,10 +320,10 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M6_UdpRefusesAShortReplyAndACarTheKonektorDoesNotKnow()
+        public void M6_UdpRefusesAShortReplyAndACarTheKonektorDoesNotKnow_AsksForCar300()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n");
+            File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n300 49.3 16.3 0 200 7 9 0\n");
             Process konektor = Konektor(file);
             try
             {
@@ -317,6 +338,10 @@ namespace SanDoCar.Tests
                         udp.SendUdpRequest(99);
                         udp.ReceivePosition();
                         Assert.Null(udp.DivePoint);
+                        // a number above 255 is asked for whole
+                        udp.SendUdpRequest(300);
+                        udp.ReceivePosition();
+                        Assert.Equal(49.3, udp.DivePoint.LT);
                     }
                     finally { Ui.Get<UdpClient>(udp, "listener").Close(); }
                 });

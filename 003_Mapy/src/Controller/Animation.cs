@@ -99,7 +99,7 @@ namespace Mapy.Controller
                 courseSum += cs.SP;
 
             //Určení průměrné rychlosti
-            avgs = courseSum / drPoints.Count; 
+            avgs = (double)courseSum / drPoints.Count;
 
             // Order matters: getCoefficient needs avgs and maxSpeed to be set first.
             initializeInterval();
@@ -166,7 +166,7 @@ namespace Mapy.Controller
             // the tooltip lines throw first.
             try
             {
-                timer.Interval = DinamicSpeed ? getInterval(i) : timerTick;
+                timer.Interval = Math.Max(1, DinamicSpeed ? getInterval(i) : timerTick);
                 carMarker.Position = drLatLng[i];
 
                 carMarker.ToolTipText = "Rychlost: " + drPoints[i].SP.ToString() + " Km/h\n";
@@ -175,7 +175,9 @@ namespace Mapy.Controller
 
                 // The heading is shifted by 270 degrees to match the bitmap's drawn orientation.
                 // rotateImg adds the 270 back to test the real heading.
+                Bitmap old = carMarker.B;
                 carMarker.B = rotateImg(carBitmap, drPoints[i].HD - 270);
+                old.Dispose();
                 i++;
             }
             catch (Exception)
@@ -209,8 +211,8 @@ namespace Mapy.Controller
 
             // Scales timerTick so a point at average speed gets exactly timerTick. With
             // coefficient 3, avgs 40 and timerTick 100: speed 40 gives 100*(3-1)/2 = 100, speed 90
-            // gives 100*0.75/2 = 37. Faster points get shorter ticks. A zero result makes the
-            // Timer.Interval setter throw, which restarts or ends the ride.
+            // gives 100*0.75/2 = 37. Faster points get shorter ticks. timer_Tick raises a result
+            // under 1 ms to 1 ms, the shortest interval the Timer takes.
             return (int)((timerTick * value) / (coefficient - 1));
         }
 
@@ -241,7 +243,7 @@ namespace Mapy.Controller
             Bitmap tempBitmap = b;
 
             // For headings under 180 degrees the bitmap is mirrored on a copy, so the car does not
-            // end up upside down. The shared carBitmap is not changed.
+            // end up upside down. The shared carBitmap is not changed, and the copy is disposed once drawn.
             if (angle + 270 < 180)
             {
                 tempBitmap = b.Clone() as Bitmap;
@@ -260,6 +262,7 @@ namespace Mapy.Controller
                 gfx.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 gfx.DrawImage(tempBitmap, new System.Drawing.Point(10, 10));
             }
+            if (tempBitmap != b) tempBitmap.Dispose();
 
             return rotatedImage;
         }

@@ -69,17 +69,14 @@ namespace Mapy.Controller
             byte[] sendByteArray;
             //horní bajt: podsíť, 
             //spodní bajt: číslo adresy
-            //zde se předpokládá, že id=adrese + 1
 
             DataSend buffer = new DataSend();
 
             buffer.MagicNumber = 0xAAAA;
             buffer.Res = 0x00;
-            // Only the low byte of carId is sent, e.g. 300 becomes 44.
+            // Car 300 is sent as Id 44 in SubNet 1.
             buffer.Id = (byte)carId;
-            // Integer division first: for Id 0 or 1 the result is 0. For Id 2 and above,
-            // (1-Id)/256 is 0 until Id 257, and Id is a byte, so SubNet is always 0.
-            buffer.SubNet = Convert.ToByte(Math.Round((double)((1 - buffer.Id) / 256)));
+            buffer.SubNet = (byte)(carId / 256);
             buffer.Type = 0x01;
             sendByteArray = getBytes(buffer);
 

@@ -24,7 +24,7 @@ namespace Mapy.Model
         public byte Id;
 
         /// <summary>
-        /// Podsíť vozidla.
+        /// Podsíť vozidla (horní bajt evidenčního čísla).
         /// </summary>
         public byte SubNet;
 
