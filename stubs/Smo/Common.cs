@@ -32,9 +32,12 @@ namespace Microsoft.SqlServer.Management.Common
             connection = null;
         }
 
+        /// <summary>
+        /// Provede příkaz na spojení z Connect (bez něj se nejdřív připojí).
+        /// </summary>
         public void ExecuteNonQuery(string sql, params SqlParameter[] parameters)
         {
-            using (SqlConnection connection = Open())
+            if (connection == null) Connect();
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
                 command.CommandTimeout = 120;
