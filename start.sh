@@ -12,16 +12,16 @@ run() { "$@" & pids+=($!); }
 bin() { echo "$PWD/$1/bin/Debug/net48"; }
 
 # a second start finds the port taken and leaves the running stand-in serving
-run mono "$(bin stubs/SqlServer)/SqlServer.exe" --data "${SANDOCAR_DATA:-$HOME/.sandocar}" --schema "$PWD/002_KnihaJizd/src/KnihaJizd/Database/schema.sql"
+run mono "$(bin stubs/SqlServer)/SqlServer.exe" --data "${SANDOCAR_DATA:-$HOME/.sandocar}" --schema "$PWD/KnihaJizd/src/KnihaJizd/Database/schema.sql"
 run /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525
 run mono "$(bin stubs/Geocoding)/Geocoding.exe"
 # the printer of Mapy: cups with the cups-pdf printer "PDF" (prints into ~/PDF)
 [ "${1:-}" = mapy ] && run cupsd -f
 sleep 2
 case "${1:-}" in
-    knihajizd) cd "$(bin 002_KnihaJizd)" && mono KnihaJizd.exe ;;
+    knihajizd) cd "$(bin KnihaJizd)" && mono KnihaJizd.exe ;;
     mapy)      lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd && lpadmin -d PDF
-               cd "$(bin 003_Mapy)" && mono Mapy.exe ;;
-    site)      004_SanDoCarWebInterface/start-site.sh ;;
+               cd "$(bin Mapy)" && mono Mapy.exe ;;
+    site)      SanDoCarWebInterface/start-site.sh ;;
     *)         echo "usage: $0 knihajizd|mapy|site" >&2; exit 2 ;;
 esac

@@ -12,7 +12,7 @@ using Xunit;
 namespace SanDoCar.Tests
 {
     /// <summary>
-    /// The site folder 004_SanDoCarWebInterface/src under fastcgi-mono-server4 behind nginx with the repo's nginx.conf,
+    /// The site folder SanDoCarWebInterface/src under fastcgi-mono-server4 behind nginx with the repo's nginx.conf,
     /// moved to test ports and a temporary folder.
     /// </summary>
     public sealed class Site : IDisposable
@@ -24,8 +24,8 @@ namespace SanDoCar.Tests
         public Site()
         {
             string web = Servers.Dir;
-            while (!Directory.Exists(Path.Combine(web, "004_SanDoCarWebInterface"))) web = Path.GetDirectoryName(web);
-            web = Path.Combine(web, "004_SanDoCarWebInterface");
+            while (!Directory.Exists(Path.Combine(web, "SanDoCarWebInterface"))) web = Path.GetDirectoryName(web);
+            web = Path.Combine(web, "SanDoCarWebInterface");
             string appData = Path.Combine(web, "src", "App_Data");
             if (!File.Exists(Path.Combine(appData, "aspnetdb.sqlite")))
                 Process.Start(new ProcessStartInfo("sqlite3", "aspnetdb.sqlite \".read aspnetdb.sql\"") { WorkingDirectory = appData, UseShellExecute = false }).WaitForExit();

@@ -3,9 +3,9 @@
 # v /tmp/sandocar-nginx) před fastcgi-mono-server4 na 127.0.0.1:9000 se složkou webu src (MONO_IOMAP=all).
 # Ctrl+C nebo konec skriptu zastaví oba.
 #
-#   bash 004_SanDoCarWebInterface/start-site.sh          web; náhrada SQL Serveru (.\SQLEXPRESS) už běží vedle
+#   bash SanDoCarWebInterface/start-site.sh          web; náhrada SQL Serveru (.\SQLEXPRESS) už běží vedle
 #
-# Předem: dotnet build 004_SanDoCarWebInterface/SanDoCarWebInterface.csproj.
+# Předem: dotnet build SanDoCarWebInterface/SanDoCarWebInterface.csproj.
 # Databáze členů (Account/*) App_Data/aspnetdb.sqlite vznikne při prvním startu z App_Data/aspnetdb.sql.
 set -e
 DIR="$(cd "$(dirname "$0")" && pwd)"
