@@ -40,7 +40,7 @@ namespace Mapy
         private Animation animation = null;
         private Udp udp = new Udp();
         private int CarIdToOnlinePosition = -1;
-        private bool actalPositionInfo = false;
+        private bool actualPositionInfo = false;
         private MenuStrip menuStrip1;
         private GMapControl gmap;
         private ToolStripMenuItem animovatTrasuToolStripMenuItem;
@@ -139,7 +139,7 @@ namespace Mapy
         /// <param name="e">Obsahuje informace o poloze vozidla.</param>
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (this.udp.DivePoint != null)
+            if (this.udp.DrivePoint != null)
             {
                 this.setPositionOnMap(e.Result as DrivePoint);
             }
@@ -154,7 +154,7 @@ namespace Mapy
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             this.udp.ReceivePosition();
-            e.Result = this.udp.DivePoint;
+            e.Result = this.udp.DrivePoint;
         }
 
 
@@ -169,7 +169,7 @@ namespace Mapy
         /// </summary>
         private void udp_EndReceiveUdpData()
         {
-            this.setPositionOnMap(this.udp.DivePoint);
+            this.setPositionOnMap(this.udp.DrivePoint);
         }
 
 
@@ -183,10 +183,10 @@ namespace Mapy
             // is on the overlay at a time; the new marker always starts from the unrotated
             // resource image.
             this.overlay.Markers.Remove(this.carMarker);
-            if (this.carMarker != null) this.carMarker.B.Dispose();
+            if (this.carMarker != null) this.carMarker.Bitmap.Dispose();
             this.carMarker = new MyCustomMarker(new PointLatLng(drivePoint.LT, drivePoint.LD), Resources.car_21x11_yellow);
 
-            if (this.actalPositionInfo)
+            if (this.actualPositionInfo)
             {
                 string key = "Vypnut";
                 if ((drivePoint.I & 128) == 128)
@@ -202,8 +202,8 @@ namespace Mapy
 
             // The heading is shifted by 270 degrees before rotation. For a heading of 90 the image
             // turns by -180; for 0 it turns by -270.
-            Bitmap source = this.carMarker.B;
-            this.carMarker.B = this.rotateImg(source, drivePoint.HD - 270);
+            Bitmap source = this.carMarker.Bitmap;
+            this.carMarker.Bitmap = this.rotateImg(source, drivePoint.HD - 270);
             source.Dispose();
             this.overlay.Markers.Add(this.carMarker);
             this.gmap.Position = this.carMarker.Position;
@@ -740,7 +740,7 @@ namespace Mapy
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     this.CarIdToOnlinePosition = dialog.CarId;
-                    this.actalPositionInfo = dialog.Info;
+                    this.actualPositionInfo = dialog.Info;
                     if (dialog.Period)
                     {
                         // The setting is in seconds and the timer takes milliseconds. A setting of

@@ -206,7 +206,7 @@ namespace SanDoCar.Tests
                 Assert.Equal(paused, car.Position);
                 Ui.Click(f, "pozastavitAnimaciToolStripMenuItem");
                 Ui.Click(f, "nastaveníToolStripMenuItem");
-                Assert.True(Pump(() => Count(car.B, Color.Red) > 20));
+                Assert.True(Pump(() => Count(car.Bitmap, Color.Red) > 20));
                 ticks.Clear();
                 Assert.True(Pump(threeTicks));
                 Assert.True(ticks.Distinct().Count() > 1);
@@ -337,11 +337,11 @@ namespace SanDoCar.Tests
                         udp.ReceivePosition();
                         udp.SendUdpRequest(99);
                         udp.ReceivePosition();
-                        Assert.Null(udp.DivePoint);
+                        Assert.Null(udp.DrivePoint);
                         // a number above 255 is asked for whole
                         udp.SendUdpRequest(300);
                         udp.ReceivePosition();
-                        Assert.Equal(49.3, udp.DivePoint.LT);
+                        Assert.Equal(49.3, udp.DrivePoint.LT);
                     }
                     finally { Ui.Get<UdpClient>(udp, "listener").Close(); }
                 });

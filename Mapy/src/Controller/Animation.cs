@@ -27,7 +27,7 @@ namespace Mapy.Controller
         /// <summary>
         /// Pokud true, intervaly jsou měněny během animace.
         /// </summary>
-        public bool DinamicSpeed { get; set; }
+        public bool DynamicSpeed { get; set; }
 
         /// <summary>
         /// Režim vyskakovacího okna na markeru.
@@ -65,7 +65,7 @@ namespace Mapy.Controller
         private List<DrivePoint> drPoints;
         private Bitmap carBitmap = Resources.car_21x11_yellow;
         private bool moveMap;
-        private string makerToolTipText = string.Empty;
+        private string markerToolTipText = string.Empty;
 
         /// <summary>
         /// Konstruktor.
@@ -76,7 +76,7 @@ namespace Mapy.Controller
         /// <param name="marker">Marker vozidla.</param>
         public Animation(List<Drive> driveList, List<DrivePoint> drivePoints, List<List<PointLatLng>> latLng, MyCustomMarker marker)
         {
-            DinamicSpeed = Settings.Default.DynamicSpeed;
+            DynamicSpeed = Settings.Default.DynamicSpeed;
             MarkerMode = Settings.Default.MarkerMode;
             AnimationAgain = Settings.Default.AnimationAgain;
             AnimationSpeed = Settings.Default.AnimationSpeed;
@@ -166,7 +166,7 @@ namespace Mapy.Controller
             // the tooltip lines throw first.
             try
             {
-                timer.Interval = Math.Max(1, DinamicSpeed ? getInterval(i) : timerTick);
+                timer.Interval = Math.Max(1, DynamicSpeed ? getInterval(i) : timerTick);
                 carMarker.Position = drLatLng[i];
 
                 carMarker.ToolTipText = "Rychlost: " + drPoints[i].SP.ToString() + " Km/h\n";
@@ -175,8 +175,8 @@ namespace Mapy.Controller
 
                 // The heading is shifted by 270 degrees to match the bitmap's drawn orientation.
                 // rotateImg adds the 270 back to test the real heading.
-                Bitmap old = carMarker.B;
-                carMarker.B = rotateImg(carBitmap, drPoints[i].HD - 270);
+                Bitmap old = carMarker.Bitmap;
+                carMarker.Bitmap = rotateImg(carBitmap, drPoints[i].HD - 270);
                 old.Dispose();
                 i++;
             }

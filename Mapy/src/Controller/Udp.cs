@@ -22,7 +22,7 @@ namespace Mapy.Controller
         /// <summary>
         /// Vrací novou pozici vozidla.
         /// </summary>
-        public DrivePoint DivePoint { get; private set; }
+        public DrivePoint DrivePoint { get; private set; }
 
         private int listenPort = Settings.Default.MapyPort;
         public bool done = false;
@@ -158,7 +158,7 @@ namespace Mapy.Controller
 
                     dp = ConvertStructToDrivePoint(dr);
 
-                    DivePoint = dp;
+                    DrivePoint = dp;
                     if (dp != null)
                         done = true;
                 }
@@ -179,7 +179,7 @@ namespace Mapy.Controller
             int satCountUsed,
                 satCountVisible;
             double latitude,
-                longtitude;
+                longitude;
 
             int NS = dr.GpsData.NS;
             // NS packs two counts: low nibble = satellites used, high nibble = visible. For
@@ -193,10 +193,10 @@ namespace Mapy.Controller
                 HD = 90;
 
             latitude = setCoordinates(dr.GpsData.LT);
-            longtitude = setCoordinates(dr.GpsData.LD);
+            longitude = setCoordinates(dr.GpsData.LD);
 
             return new DrivePoint(-1, (int)dr.Id, dr.GpsData.Time, -1,
-                latitude, longtitude,
+                latitude, longitude,
             (int)dr.GpsData.SP, HD, satCountUsed, satCountVisible, dr.GpsData.T1,
             dr.GpsData.T2, dr.GpsData.UN, (int)dr.GpsData.I, (int)dr.GpsData.O);
         }

@@ -5,32 +5,32 @@ using GMap.NET.WindowsForms;
 namespace Mapy.Model
 {
     /// <summary>
-    /// Značka vozidla: obrázek B se středem na poloze značky.
+    /// Značka vozidla: obrázek se středem na poloze značky.
     /// </summary>
     public class MyCustomMarker : GMapMarker
     {
-        private Bitmap b;
+        private Bitmap bitmap;
 
         /// <summary>
         /// Konstruktor.
         /// </summary>
         /// <param name="p">Poloha vozidla.</param>
-        /// <param name="b">Obrázek vozidla.</param>
-        public MyCustomMarker(PointLatLng p, Bitmap b)
+        /// <param name="bitmap">Obrázek vozidla.</param>
+        public MyCustomMarker(PointLatLng p, Bitmap bitmap)
             : base(p)
         {
-            this.b = b;
+            this.bitmap = bitmap;
         }
 
         /// <summary>
         /// Obrázek vozidla; jeho změna překreslí mapu.
         /// </summary>
-        public Bitmap B
+        public Bitmap Bitmap
         {
-            get { return this.b; }
+            get { return this.bitmap; }
             set
             {
-                this.b = value;
+                this.bitmap = value;
                 this.Refresh();
             }
         }
@@ -40,7 +40,7 @@ namespace Mapy.Model
         /// </summary>
         public override Rectangle Area
         {
-            get { return new Rectangle(-this.b.Width / 2, -this.b.Height / 2, this.b.Width, this.b.Height); }
+            get { return new Rectangle(-this.bitmap.Width / 2, -this.bitmap.Height / 2, this.bitmap.Width, this.bitmap.Height); }
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Mapy.Model
         /// <param name="point">Bod polohy na mapě.</param>
         public override void OnRender(Graphics g, Point point)
         {
-            g.DrawImage(this.b, point.X - this.b.Width / 2, point.Y - this.b.Height / 2, this.b.Width, this.b.Height);
+            g.DrawImage(this.bitmap, point.X - this.bitmap.Width / 2, point.Y - this.bitmap.Height / 2, this.bitmap.Width, this.bitmap.Height);
         }
     }
 }

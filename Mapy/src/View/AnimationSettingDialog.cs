@@ -64,7 +64,7 @@ namespace Mapy.View
                 this.speedNumericUpDown.Value = (decimal)animation.AnimationSpeed;
                 this.colorButton.BackColor = animation.Color;
                 this.markerModeComboBox.SelectedIndex = Array.IndexOf(modes, animation.MarkerMode);
-                this.dynamicSpeedCheckBox.Checked = animation.DinamicSpeed;
+                this.dynamicSpeedCheckBox.Checked = animation.DynamicSpeed;
                 this.againCheckBox.Checked = animation.AnimationAgain;
                 this.moveMapCheckBox.Checked = animation.MoveMapProp;
             }
@@ -77,7 +77,7 @@ namespace Mapy.View
         public void SetAnimation(Animation animation)
         {
             animation.ChangeMarkerMode(modes[this.markerModeComboBox.SelectedIndex]);
-            animation.DinamicSpeed = this.dynamicSpeedCheckBox.Checked;
+            animation.DynamicSpeed = this.dynamicSpeedCheckBox.Checked;
             animation.AnimationAgain = this.againCheckBox.Checked;
             animation.ChangeMoveSetting(this.moveMapCheckBox.Checked);
         }
