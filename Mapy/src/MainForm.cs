@@ -241,9 +241,9 @@ namespace Mapy
                 // Translate to the canvas centre, rotate, then translate back, so the rotation
                 // pivots around the centre and not the top-left corner. Changing the order would
                 // swing the image off the canvas.
-                g.TranslateTransform((float)final.Width / 2f, (float)final.Height / 2f);
+                g.TranslateTransform(final.Width / 2f, final.Height / 2f);
                 g.RotateTransform(angle);
-                g.TranslateTransform(-(float)final.Width / 2f, -(float)final.Height / 2f);
+                g.TranslateTransform(-final.Width / 2f, -final.Height / 2f);
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 // The image is drawn at a fixed offset of 10,10, not centred, so the pivot sits
                 // near the car only while the source image stays small.
@@ -492,8 +492,7 @@ namespace Mapy
 
         private void tiskToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            PrintDialog dlg = new PrintDialog();
-            try
+            using (PrintDialog dlg = new PrintDialog())
             {
                 this.printDocument.PrintController = new StandardPrintController();
                 dlg.Document = this.printDocument;
@@ -501,10 +500,6 @@ namespace Mapy
                 {
                     this.printDocument.Print();
                 }
-            }
-            finally
-            {
-                if (dlg != null) dlg.Dispose();
             }
         }
 

@@ -135,8 +135,7 @@ namespace Mapy.Controller
                         return;
                     }
 
-                    DataReceive dr = new DataReceive();
-                    dr = GetStructFromBytes(receivedBytes);
+                    DataReceive dr = GetStructFromBytes(receivedBytes);
 
                     if (dr.MagicNumber != 0xBBBB)
                     {
@@ -187,7 +186,7 @@ namespace Mapy.Controller
             satCountUsed = NS % 16;
             satCountVisible = NS / 16;
 
-            int HD = (int)dr.GpsData.HD;
+            int HD = dr.GpsData.HD;
             // If bit 0x80 of HD is clear, the heading is replaced by a fixed 90.
             if ((HD & 0x80) != 0x80)
                 HD = 90;
@@ -195,10 +194,10 @@ namespace Mapy.Controller
             latitude = setCoordinates(dr.GpsData.LT);
             longitude = setCoordinates(dr.GpsData.LD);
 
-            return new DrivePoint(-1, (int)dr.Id, dr.GpsData.Time, -1,
+            return new DrivePoint(-1, dr.Id, dr.GpsData.Time, -1,
                 latitude, longitude,
-            (int)dr.GpsData.SP, HD, satCountUsed, satCountVisible, dr.GpsData.T1,
-            dr.GpsData.T2, dr.GpsData.UN, (int)dr.GpsData.I, (int)dr.GpsData.O);
+            dr.GpsData.SP, HD, satCountUsed, satCountVisible, dr.GpsData.T1,
+            dr.GpsData.T2, dr.GpsData.UN, dr.GpsData.I, dr.GpsData.O);
         }
 
         /// <summary>

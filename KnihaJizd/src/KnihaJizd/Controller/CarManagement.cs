@@ -31,8 +31,7 @@ namespace KnihaJizd.Controller
         /// </summary>
         public static void UpdateCar(int carId, string carName, List<int> list)
         {
-            Queries queries = new Queries();
-            try
+            using (Queries queries = new Queries())
             {
                 // The update, the delete and the inserts share one transaction, so a failure rolls
                 // back the name change and the links together.
@@ -88,11 +87,6 @@ namespace KnihaJizd.Controller
                         MyMessage.ShowError("Rollback nebyl proveden!" + exRollback.Message);
                     }
                 }
-            }
-            finally
-            {
-                if (queries != null)
-                    queries.Dispose();
             }
         }
     }
