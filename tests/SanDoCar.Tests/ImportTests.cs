@@ -17,7 +17,7 @@ using static SanDoCar.Tests.KnihaJizdTests;
 
 namespace SanDoCar.Tests
 {
-    /// <summary>K6 import of tracker logs (Data/Import) and K7 editing a car.</summary>
+    /// <summary>Kniha jízd: import of tracker logs (Data/Import) and editing a car.</summary>
     [Collection("db")]
     public class ImportTests
     {

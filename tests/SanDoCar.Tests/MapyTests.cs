@@ -24,7 +24,7 @@ using Xunit;
 namespace SanDoCar.Tests
 {
     /// <summary>
-    /// Mapy (M1–M11): the main window with the GMap.NET stand-in, trips of car 231 from the database, the GPS konektor stand-in.
+    /// Mapy: the main window with the GMap.NET stand-in, trips of car 231 from the database, the GPS konektor stand-in.
     /// </summary>
     [Collection("db")]
     public class MapyTests
@@ -87,7 +87,7 @@ namespace SanDoCar.Tests
             }, handle);
         }
 
-        /// <summary>The route arrives as from Kniha jízd (the pipe itself is tried in the M3 test).</summary>
+        /// <summary>The route arrives as from Kniha jízd (the pipe itself is tried in PipeMessagesDrawTripsWithMarkers_ZrusitTrasuRemovesThem).</summary>
         private static GMapOverlay Load(MainForm f)
         {
             typeof(MainForm).GetMethod("pipeServer_PipeMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { Trips });
@@ -123,7 +123,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M1_M9_M11_MapShowsCoordinatesUnderMouse_KonecCloses()
+        public void MapShowsCoordinatesUnderMouse_KonecCloses()
         {
             WithMap(f =>
             {
@@ -137,7 +137,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M2_LogInAndLogOut()
+        public void LogInAndLogOut()
         {
             WithMap(f =>
             {
@@ -151,7 +151,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M3_PipeMessagesDrawTripsWithMarkers_ZrusitTrasuRemovesThem()
+        public void PipeMessagesDrawTripsWithMarkers_ZrusitTrasuRemovesThem()
         {
             WithMap(f =>
             {
@@ -177,7 +177,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M4_AnimationRunsPausesContinuesStops_SettingsRecolourAndSpeed_NewRouteEndsIt()
+        public void AnimationRunsPausesContinuesStops_SettingsRecolourAndSpeed_NewRouteEndsIt()
         {
             Settings.Default.DefaultCarColor = Color.Black;
             Settings.Default.DynamicSpeed = false;
@@ -228,7 +228,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M4_OneSecondDriveWithDynamicSpeedRunsToItsLastPoint()
+        public void OneSecondDriveWithDynamicSpeedRunsToItsLastPoint()
         {
             // at speed 200 the base tick is 1 ms, and the interval of the fastest point comes out under 1 ms
             DateTime start = new DateTime(2026, 12, 2, 8, 0, 0);
@@ -249,7 +249,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M5_RouteSettingsChangeWidthAndColourOfEveryTrip()
+        public void RouteSettingsChangeWidthAndColourOfEveryTrip()
         {
             Settings.Default.RouteWidth = 4;
             WithMap(f =>
@@ -271,7 +271,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M6_PositionOnceThenPeriodicFollowsTheKonektor_StopEnds()
+        public void PositionOnceThenPeriodicFollowsTheKonektor_StopEnds()
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n");
@@ -320,7 +320,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M6_UdpRefusesAShortReplyAndACarTheKonektorDoesNotKnow_AsksForCar300()
+        public void UdpRefusesAShortReplyAndACarTheKonektorDoesNotKnow_AsksForCar300()
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "231 49.5 16.5 54 135 7 9 1\n300 49.3 16.3 0 200 7 9 0\n");
@@ -355,7 +355,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M7_PrintedPageCarriesTheMap()
+        public void PrintedPageCarriesTheMap()
         {
             WithMap(f =>
             {
@@ -373,7 +373,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M8_ExportWritesJpgAndPng()
+        public void ExportWritesJpgAndPng()
         {
             string jpg = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg"), png = Path.ChangeExtension(jpg, "png");
             // the type the user picks in the dialog (its window is reused by Mono, so one export per run)
@@ -392,7 +392,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void M10_SpustitGpsKonektorStartsItFromMapysFolder()
+        public void SpustitGpsKonektorStartsItFromMapysFolder()
         {
             Environment.CurrentDirectory = Servers.Dir;
             int[] before = Process.GetProcesses().Select(p => p.Id).ToArray();

@@ -125,7 +125,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W1_AdminLogsInToTheCarChoice_AlsoManyAtOnce()
+        public void AdminLogsInToTheCarChoice_AlsoManyAtOnce()
         {
             Assert.EndsWith("/Create.aspx", Admin().Url);
             // logins at the same time, each request with its own connection to the database
@@ -141,7 +141,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W1_EmptyFieldsAndWrongPasswordAreRefused()
+        public void EmptyFieldsAndWrongPasswordAreRefused()
         {
             Browser b = new Browser();
             b.Get("/Login.aspx");
@@ -155,7 +155,7 @@ namespace SanDoCar.Tests
         [InlineData("allRadioButton", "", "", 3)]
         [InlineData("dayRadioButton", "3. 5. 2024", "", 1)]
         [InlineData("fromRadioButton", "1. 5. 2024", "4. 5. 2024", 2)]
-        public void W2_CarAndPeriodLeadToTheTripList(string period, string from, string to, int trips)
+        public void CarAndPeriodLeadToTheTripList(string period, string from, string to, int trips)
         {
             Browser b = Admin();
             Assert.Contains("<option value=\"Ford Transit (904)\">Ford Transit (904)</option>", b.Page);
@@ -167,7 +167,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W2_WrongDateIsTold_AFailedQueryLeavesTheDatabaseUsable()
+        public void WrongDateIsTold_AFailedQueryLeavesTheDatabaseUsable()
         {
             Browser b = Admin();
             b.Post(null, "carDropDownList", "Ford Transit (904)", "period", "dayRadioButton", "dayTextBox", "32. 5. 2024", "sestavitButton", "Sestavit");
@@ -180,7 +180,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W3_TripListDownloadsAsCsvAndPdf()
+        public void TripListDownloadsAsCsvAndPdf()
         {
             Browser b = Admin();
             b.Post(null, "carDropDownList", "Ford Transit (904)", "period", "allRadioButton", "sestavitButton", "Sestavit");
@@ -193,7 +193,7 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W4_LogOutThroughTheMasterPageLink()
+        public void LogOutThroughTheMasterPageLink()
         {
             Browser b = Admin();
             Assert.Contains("admin </span>", b.Page);
@@ -206,13 +206,13 @@ namespace SanDoCar.Tests
         }
 
         [Fact]
-        public void W5_AboutShows()
+        public void AboutShows()
         {
             Assert.Contains("<h2>O aplikaci</h2>", new Browser().Get("/About.aspx"));
         }
 
         [Fact]
-        public void W6_RegisterLogInAndChangePassword()
+        public void RegisterLogInAndChangePassword()
         {
             string name = "web" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Browser b = new Browser();
