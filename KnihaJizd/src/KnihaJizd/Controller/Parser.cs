@@ -43,7 +43,7 @@ namespace KnihaJizd.Controller {
             int id, isOpenDrive, carId;
             int lastInsertedDrive = -1;
             // Counts open drives whose start still has no position.
-            int unCLosedDrive = 0;
+            int unClosedDrive = 0;
             int lastCarId = -1;
             foreach(string fileName in filesToImport) {
                 using(TextReader reader = File.OpenText(importPath + "\\" + fileName)) {
@@ -53,17 +53,17 @@ namespace KnihaJizd.Controller {
                         id = parseInt(param[IZ]);
                         isOpenDrive = parseInt(param[OK]);
                         carId = parseInt(param[CAR]);
-                        #region unCLoseDrive logic
+                        #region unClosedDrive logic
                         // A drive that started without a valid position takes its start from the
                         // car's first later record with OK flag 1. UpdateStart sets EmptyStart to
                         // true, so this happens only once per drive.
-                        if(unCLosedDrive > 0 && isOpenDrive == 1) {
+                        if(unClosedDrive > 0 && isOpenDrive == 1) {
                             int driveId = driveList.GetDriveIdFromOpen(carId);
                             if(driveId != -1) { 
                                 Drive d = driveList.GetDrive(carId, driveId);
                                 if(!d.EmptyStart) {
                                     d.UpdateStart(parseCoordinates(param[LT]), parseCoordinates(param[LD]), parseDate(param[TIME]), true);
-                                    unCLosedDrive--;
+                                    unClosedDrive--;
                                 }
                                 lastCarId = carId;
                             }
@@ -103,10 +103,10 @@ namespace KnihaJizd.Controller {
                                     Drive closedDrive = closeDrive(carId, null, 0);
                                     driveList.RemoveOpenDrive(closedDrive);
                                     // A replaced drive that never got its start leaves the count.
-                                    if(!closedDrive.EmptyStart) unCLosedDrive--;
+                                    if(!closedDrive.EmptyStart) unClosedDrive--;
                                 }
                                 driveList.AddOpenDrive(new OpenDrive(lastInsertedDrive, carId, false));
-                                unCLosedDrive++;
+                                unClosedDrive++;
                                 lastCarId = carId;
                             }
                         #endregion
@@ -116,7 +116,7 @@ namespace KnihaJizd.Controller {
                                 Drive d = closeDrive(carId, param, isOpenDrive);
                                 if(d != null) {
                                     if(!d.EmptyStart)
-                                        unCLosedDrive--;
+                                        unClosedDrive--;
                                     driveList.RemoveOpenDrive(d);
                                 }
                             #endregion

@@ -8,7 +8,7 @@ namespace KnihaJizd.Model {
     /// average speed are set only by UpdateKm.
     /// </summary>
     public class Drive {
-        #region Attributs
+        #region Attributes
         private int driveId;
         private int carId;
         private DateTime dateStart;
